@@ -159,9 +159,8 @@ public class Enemy15 : EnemyController
     {
         // With int arguments the wait is 1 or 2 whole seconds, never 3 and never a fraction.
         yield return new WaitForSeconds(Random.Range(1, 3));
-        // The && binds tighter than ||, so a left-side target triggers an attack even while
-        // frozen; only the right-side check is gated by checkIce.
-        if (chkAtLeft || chkAtRight && !checkIce)
+        // A target on either side triggers an attack, but not while frozen.
+        if ((chkAtLeft || chkAtRight) && !checkIce)
         {
             if (allAnimEne.AnimationName == idleAnimation)
             {

@@ -174,9 +174,8 @@ public class Enemy3 : EnemyController
     IEnumerator DellayAtEne3()
     {
         yield return new WaitForSeconds(Random.Range(1, 3));
-        // The && binds tighter than ||, so a player on the left is attacked even while frozen. The
-        // checkIce test only guards the right-hand case.
-        if (chkAtLeft == true || (chkAtRight == true && checkIce == false))
+        // A frozen enemy does not attack, whichever side the player is on.
+        if ((chkAtLeft == true || chkAtRight == true) && checkIce == false)
         {
             // An attack only starts from idle. Walking, falling, dying or an attack already
             // playing skips this tick, and the next loop tries again.

@@ -190,9 +190,8 @@ public class Enemy4 : EnemyController
         // Random.Range(1, 2) is the int overload, so it always returns 1 and the wait is always
         // one second.
         yield return new WaitForSeconds(Random.Range(1, 2));
-        // This reads as chkAtLeft || (chkAtRight && !checkIce). A frozen enemy therefore still
-        // attacks when the player is on its left.
-        if ((chkAtLeft) || ((chkAtRight) && (!checkIce)))
+        // A frozen enemy does not attack, whichever side the player is on.
+        if (((chkAtLeft) || (chkAtRight)) && (!checkIce))
         {
             if (allAnimEne.AnimationName == idleAnimation)
             {

@@ -207,7 +207,7 @@ public class Enemy5 : EnemyController
         // This runs every two seconds for as long as the enemy is active, because the coroutine
         // re-queues itself at the end. Disabling the object stops it, and OnEnable starts it
         // again.
-        if(chkAtLeft || chkAtRight &&  !checkIce && !chkAI)
+        if((chkAtLeft || chkAtRight) &&  !checkIce && !chkAI)
         {
             if (allAnimEne.AnimationName == idleAnimation)
             {

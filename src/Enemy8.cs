@@ -133,10 +133,9 @@ public class Enemy8 : EnemyController
 	IEnumerator DellayAtEne8()
 	{
 		yield return new WaitForSeconds(2);
-		// && binds tighter than ||, so this reads chkAtLeft || (chkAtRight && !checkIce &&
-		// !chkAI): a target in the left attack ray starts an attack or dodge even while frozen or
+		// A target in either attack ray starts an attack or dodge, but not while frozen or
 		// dodging.
-		if(chkAtLeft || chkAtRight && !checkIce && !chkAI)
+		if((chkAtLeft || chkAtRight) && !checkIce && !chkAI)
 		{
 			if(allAnimEne.AnimationName== idleAnimation)
 			{

@@ -72,8 +72,8 @@ public class Enemy9 : EnemyController
     {
         base.Update();
         RayCastingE9();
-        // chkHealth makes this death handling run once per life. It catches health that reaches
-        // zero outside the trigger handler.
+        // chkHealth makes this death handling run once per life. RanDomDie sets it too, so a death
+        // already handled by a hit or the freeze is not counted again here.
         if (healthEne9.value <= 0&&!chkHealth)
         {
             chkHealth = true;
@@ -436,6 +436,7 @@ public class Enemy9 : EnemyController
     {
         // Velocity is zeroed so the body doesn't slide while the die animation plays.
         rid2d.velocity=Vector2.zero;
+        chkHealth = true;
         allAnimEne.state.SetAnimation(0,die,false);
         StartCoroutine(FalseObject());
     }

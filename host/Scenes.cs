@@ -1,0 +1,193 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using Spine.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The engine's part: builds each scene in code, as Unity would load the scene file. Every script's
+/// serialized fields that the scene file would fill are filled here: objects and widgets as children
+/// named after the field, placeholder art, lists to the counts the scripts' indices need, and the
+/// scene's one instance of each panel or manager where a field names its type.
+/// </summary>
+public static class Scenes
+{
+    /// <summary>Lists hold this many entries unless Counts names the field.</summary>
+    const int DefaultCount = 5;
+
+    static readonly Dictionary<string, int> Counts = new Dictionary<string, int>
+    {
+        ["maps"] = 8, ["bgSprite"] = 8, ["HPIF"] = 15, ["DamageIF"] = 15, ["LevelIF"] = 15, ["nameeIF"] = 6, ["numbereIF"] = 6,
+        ["tutImgs"] = 3, ["itemSprites"] = 10, ["itemSprite"] = 24, ["bdgs"] = 0, ["GridShop"] = 8, ["GridShopRaid"] = 7, ["srs"] = 9,
+    };
+
+    /// <summary>Children that the scripts reach by index (transform.GetChild), by the field's name.</summary>
+    static readonly Dictionary<string, Type[]> Children = new Dictionary<string, Type[]>
+    {
+        ["chars"] = new[] { typeof(GameObject) }, ["tutImgs"] = new[] { typeof(GameObject), typeof(GameObject) },
+        ["charDisplays"] = new[] { typeof(GameObject), typeof(GameObject) },
+        ["displayitemselectedImg"] = new[] { typeof(Image) }, ["displayitemneedselectImg"] = new[] { typeof(Image) },
+    };
+
+    /// <summary>GameObject fields that start hidden (panels, overlays, warnings, effects); the others are shown.</summary>
+    static readonly Regex HiddenAtStart = new Regex("(?i)(?<!start)panel|warning|canvas|confirm|^TableTestE$|^InfoNewitem$|effect(?!btn)|^tutImgs|^maps");
+
+    /// <summary>Objects that hide themselves once their clip has played, as their prefabs do.</summary>
+    static readonly HashSet<string> HideAfterClip = new HashSet<string> { "warningCanvas", "levelupeffect" };
+
+    /// <summary>Fields whose object sits inside another field's object of the same script.</summary>
+    static readonly Dictionary<string, string> Inside = new Dictionary<string, string>
+    {
+        ["warningText"] = "warningCanvas",
+        ["mapnameText"] = "worldMapPanel", ["levelcharText"] = "worldMapPanel", ["damageCharText"] = "worldMapPanel",
+        ["crithitCharText"] = "worldMapPanel", ["critrateCharText"] = "worldMapPanel", ["hpCharText"] = "worldMapPanel",
+        ["infoCharText"] = "worldMapPanel", ["nameCharText"] = "worldMapPanel", ["levelText"] = "worldMapPanel",
+        ["nameCharTopText"] = "worldMapPanel", ["maps"] = "selectMapPanel",
+        ["btnStart"] = "startPanel", ["btnQuit"] = "startPanel", ["btnshare"] = "startPanel", ["btnrate"] = "startPanel",
+        ["nameeIF"] = "TableTestE", ["numbereIF"] = "TableTestE", ["HPIF"] = "TableTestE", ["DamageIF"] = "TableTestE", ["LevelIF"] = "TableTestE",
+    };
+
+    /// <summary>Fields that name a prefab the script instantiates: built once, kept out of the scene.</summary>
+    static readonly HashSet<string> Prefabs = new HashSet<string> { "bdg", "ibis", "bda" };
+
+    static readonly Dictionary<Type, Component> single = new Dictionary<Type, Component>();
+    static readonly HashSet<object> filled = new HashSet<object>();
+
+    public static void Register()
+    {
+        Engine.Scenes["MainMenu"] = MainMenu;
+    }
+
+    static void MainMenu()
+    {
+        Begin();
+        Root<WaveController>(true);
+        Root<SoundController>(true);
+        var menu = Root<MenuController>(true);
+        foreach (var panel in new[] { typeof(ShopPanel), typeof(ShopRaidPanel), typeof(DailyGiftPanel), typeof(InventoryController),
+                                      typeof(MissionInfoPanel), typeof(ArchivmentPanel), typeof(IAPPanel), typeof(DialogTHoatGame) })
+            Child(menu.gameObject, panel.Name, panel, false);
+        FillAll();
+    }
+
+    static void Begin()
+    {
+        single.Clear();
+        filled.Clear();
+    }
+
+    static T Root<T>(bool active) where T : Component
+    {
+        var go = new GameObject(typeof(T).Name);
+        go.SetActive(active);
+        return (T)Add(go, typeof(T));
+    }
+
+    static Component Add(GameObject go, Type type)
+    {
+        var c = go.AddComponent(type);
+        if (c is Button) go.AddComponent<Image>();
+        if (c is MonoBehaviour && !single.ContainsKey(type)) single[type] = c;
+        return c;
+    }
+
+    static Component Child(GameObject parent, string name, Type type, bool active)
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        go.SetActive(active);
+        return type == typeof(GameObject) ? null : Add(go, type);
+    }
+
+    /// <summary>Fills every script of the scene, the ones added while filling too.</summary>
+    static void FillAll()
+    {
+        for (bool more = true; more;)
+        {
+            more = false;
+            foreach (var go in Engine.Objects.ToList())
+                foreach (var c in go.GetComponents<MonoBehaviour>())
+                    if (filled.Add(c)) { Fill(c, go); more = true; }
+        }
+    }
+
+    static IEnumerable<FieldInfo> Serialized(Type type)
+    {
+        for (var t = type; t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
+            foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                if (!f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.GetCustomAttribute<SerializeField>() != null))
+                    yield return f;
+    }
+
+    /// <summary>Fills the null serialized fields of a script or a serializable holder of art: plain
+    /// objects first, so that widgets can be put inside them.</summary>
+    static void Fill(object target, GameObject owner)
+    {
+        foreach (var f in Serialized(target.GetType()).OrderBy(f => f.FieldType != typeof(GameObject)))
+        {
+            var value = f.GetValue(target);
+            if (f.FieldType == typeof(string))
+            {
+                if (string.IsNullOrEmpty((string)value) && f.GetCustomAttribute<SpineAnimation>() != null)
+                    f.SetValue(target, f.Name == "adventAnimation" ? "appear" : f.Name == "idleAnimation" ? "idle" : f.Name);
+                continue;
+            }
+            var parent = Inside.TryGetValue(f.Name, out var p) && target.GetType().GetField(p)?.GetValue(target) is GameObject holder ? holder : owner;
+            bool isList = f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>);
+            var element = isList ? f.FieldType.GetGenericArguments()[0] : null;
+            if (value == null && isList && Makes(element))
+                f.SetValue(target, value = Activator.CreateInstance(f.FieldType));
+            if (isList && value is IList list && list.Count == 0)
+            {
+                int n = Counts.TryGetValue(f.Name, out var c) ? c : DefaultCount;
+                for (int i = 0; i < n; i++) list.Add(Make(element, f.Name, f.Name + i, parent, true));
+            }
+            else if (value == null) f.SetValue(target, Make(f.FieldType, f.Name, f.Name, parent, false));
+        }
+    }
+
+    static bool Makes(Type type)
+    {
+        return type == typeof(Sprite) || type == typeof(AudioClip) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)
+            || (type.IsClass && type.Assembly == typeof(WaveController).Assembly && HoldsArt(type));
+    }
+
+    /// <summary>A value for a field or list entry of this type: null where the scene file would hold none.</summary>
+    static object Make(Type type, string field, string name, GameObject parent, bool inList)
+    {
+        if (!Makes(type)) return null;
+        if (type == typeof(Sprite)) return new Sprite(name);
+        if (type == typeof(AudioClip)) return new AudioClip(name);
+        if (type == typeof(GameObject))
+        {
+            var go = new GameObject(name);
+            go.transform.parent = parent.transform;
+            go.SetActive(!HiddenAtStart.IsMatch(name));
+            if (HideAfterClip.Contains(name)) { go.AddComponent<Animator>(); go.AddComponent<DestroyUnit>().anim = go.GetComponent<Animator>(); }
+            if (Children.TryGetValue(field, out var kids))
+                for (int i = 0; i < kids.Length; i++) Child(go, name + "." + i, kids[i], true);
+            return go;
+        }
+        if (typeof(Component).IsAssignableFrom(type))
+        {
+            if (!inList && single.TryGetValue(type, out var one) && !Prefabs.Contains(name)) return one;
+            if (type == typeof(Transform) || type == typeof(RectTransform)) return ((GameObject)Make(typeof(GameObject), field, name, parent, inList)).transform;
+            var c = Child(parent, name, type, true);
+            if (Prefabs.Contains(name)) { Fill(c, c.gameObject); filled.Add(c); Engine.Prefab(c.gameObject); single.Remove(type); }
+            return c;
+        }
+        var holder = Activator.CreateInstance(type);
+        Fill(holder, parent);
+        return holder;
+    }
+
+    static bool HoldsArt(Type type)
+    {
+        return Serialized(type).Any(f => typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType)
+            || (f.FieldType.IsGenericType && typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType.GetGenericArguments()[0])));
+    }
+}

@@ -1,0 +1,6 @@
+public class Archivment
+{
+    public int numbercurrent;
+    public int total;
+    public int done;
+}

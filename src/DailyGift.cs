@@ -1,0 +1,6 @@
+public class DailyGift
+{
+    public string namereward;
+    public int numberreward;
+    public int done;
+}
