@@ -115,6 +115,7 @@ public static class Program
                     case Slider s: return "slider " + s.value.ToString(CultureInfo.InvariantCulture) + "/" + s.maxValue.ToString(CultureInfo.InvariantCulture);
                     case Button b: return b.interactable ? "button" : "button (off)";
                     case InputField f: return "input \"" + f.text + "\"";
+                    case Spine.Unity.SkeletonAnimation a: return "[" + type + "#" + (counts[type] - 1) + "] " + a.AnimationName + " x " + a.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture);
                     case MonoBehaviour _: return "[" + type + "#" + (counts[type] - 1) + "]";
                     default: return null;
                 }

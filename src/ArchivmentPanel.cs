@@ -7,19 +7,19 @@ using UnityEngine.UI;
 public class ArchivmentPanel : MonoBehaviour
 {
     public ScrollRect sr;
-    public BouderArchivment ba;
-    private BouderArchivment _ba;
+    public BouderArchivment bda;
+    private BouderArchivment _bda;
     public GameObject Grid;
 
     public void InitArchivment()
     {
         for (int i = 0; i < WaveController.archis.Count; i++)
         {
-            _ba = Instantiate(ba);
-            _ba.index = i;
-            _ba.transform.parent = Grid.transform;
-            _ba.transform.localScale = new Vector2(1, 1);
-            _ba.Display();
+            _bda = Instantiate(bda);
+            _bda.index = i;
+            _bda.transform.parent = Grid.transform;
+            _bda.transform.localScale = new Vector2(1, 1);
+            _bda.Display();
         }
     }
 }

@@ -71,10 +71,10 @@ public class DailyGiftPanel : MonoBehaviour {
         // twice.
         if (!MenuController.mc.warningCanvas.gameObject.activeSelf)
         {
-            // A reward is paid only if today's gift is unclaimed and the cantakedailygift flag is
-            // set. currentday must be between 1 and dailygifts.Count, otherwise the index is out
-            // of range.
-            if (WaveController.dailygifts[DataString.currentday - 1].done == 0 && DataString.cantakedailygift== 1 )
+            // A reward is paid only if the cantakedailygift flag is set and today's gift is
+            // unclaimed. The flag is tested first: it is 0 once day 28 is claimed, when currentday
+            // is past the list.
+            if (DataString.cantakedailygift== 1 && WaveController.dailygifts[DataString.currentday - 1].done == 0)
             {
             
                 switch (WaveController.dailygifts[DataString.currentday -1].namereward)
@@ -91,8 +91,8 @@ public class DailyGiftPanel : MonoBehaviour {
                 WaveController.dailygifts[DataString.currentday - 1].done = 1;
                 bdgs[DataString.currentday - 1].lockObj.SetActive(true);
                 bdgs[DataString.currentday - 1].doneObj.SetActive(true);
-                // After the last day, currentday goes past the list, and the next claim attempt
-                // indexes outside it.
+                // After the last day, currentday goes past the list until ResetDailyGift sets it
+                // back to 1.
                 DataString.currentday++;
                 // Next claim opens 1440 minutes (24 hours) from now. The key string matches
                 // DataString.TIMEDAILY.

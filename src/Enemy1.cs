@@ -678,6 +678,7 @@ public class Enemy1 : EnemyController
         effIce.transform.position = this.transform.position;
         effIce.SetActive(true);
         yield return new WaitForSeconds(1f);
+        if (healthEne1.value <= 0) yield break;
         // The frozen damage lands one second after the freeze begins.
         AddDame(4f, GameControler._gc.addDameSkillPassive);
         EffectChar2();

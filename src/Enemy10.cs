@@ -521,6 +521,7 @@ public class Enemy10 : EnemyController
 		effIce.transform.position = transform.position;
 		effIce.SetActive (true);
 		yield return new WaitForSeconds (1);
+		if (healthEne10.value <= 0) yield break;
 		AddDame (4, GameControler._gc.addDameSkillPassive);
 		EffectChar2 ();
 		if (healthEne10.value > 0) {

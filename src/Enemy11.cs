@@ -628,6 +628,7 @@ public class Enemy11 : EnemyController
         effIce.transform.position = transform.position;
         effIce.SetActive(true);
         yield return new WaitForSeconds(1f);
+        if (healthEne11.value <= 0) yield break;
         AddDame(4, GameControler._gc.addDameSkillPassive);
         EffectChar2();
         if (healthEne11.value > 0)

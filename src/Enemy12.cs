@@ -602,6 +602,7 @@ public class Enemy12 : EnemyController
         effIce.SetActive(true);
         // The ice damage lands 1 second after the freeze begins.
         yield return new WaitForSeconds(1.0f);
+        if (healthEne12.value <= 0) yield break;
         AddDame(4.0f, GameControler._gc.addDameSkillPassive);
         EffectChar2();
         if (healthEne12.value > 0)

@@ -703,6 +703,7 @@ public class Enemy13 : EnemyController
         effIce.transform.position = transform.position;
         effIce.SetActive(true);
         yield return new WaitForSeconds(1f);
+        if (healthEne13.value <= 0) yield break;
         AddDame(4f, GameControler._gc.addDameSkillPassive);
         EffectChar2();
         if (healthEne13.value > 0)

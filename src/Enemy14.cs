@@ -646,6 +646,7 @@ public class Enemy14 : EnemyController
 		effIce.transform.position = base.transform.position;
 		effIce.SetActive(true);
 		yield return new WaitForSeconds(1f);
+		if (healthEne14.value <= 0) yield break;
 		AddDame(4f, GameControler._gc.addDameSkillPassive);
 		EffectChar2();
 		if (healthEne14.value > 0f)

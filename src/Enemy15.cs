@@ -569,6 +569,7 @@ public class Enemy15 : EnemyController
         effIce.transform.position = transform.position;
         effIce.SetActive(true);
         yield return new WaitForSeconds(1f);
+        if (healthEne15.value <= 0) yield break;
         AddDame(4, GameControler._gc.addDameSkillPassive);
         EffectChar2();
         if (healthEne15.value > 0)

@@ -691,6 +691,7 @@ public class Enemy2 : EnemyController
         effIce.transform.position = this.transform.position;
         effIce.SetActive(true);
         yield return new WaitForSeconds(1f);
+        if (healthEne2.value <= 0) yield break;
         AddDame(4, GameControler._gc.addDameSkillPassive);
         EffectChar2();
         if(healthEne2.value > 0)

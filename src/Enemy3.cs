@@ -654,6 +654,7 @@ public class Enemy3 : EnemyController
         effIce.transform.position = this.transform.position;
         effIce.SetActive(true);
         yield return new WaitForSeconds(1.0f);
+        if (healthEne3.value <= 0) yield break;
         AddDame(4.0f, GameControler._gc.addDameSkillPassive);
         EffectChar2();
         if (healthEne3.value > 0)

@@ -650,6 +650,7 @@ public class Enemy4 : EnemyController
         effIce.transform.position = transform.position;
         effIce.SetActive(true);
         yield return new WaitForSeconds(1f);
+        if (healthEne4.value <= 0) yield break;
         AddDame(4f, GameControler._gc.addDameSkillPassive);
         EffectChar2();
         if (healthEne4.value > 0)

@@ -685,6 +685,7 @@ public class Enemy5 : EnemyController
         effIce.SetActive(true);
         // The enemy stays frozen in idle for one second before the ice damage lands.
         yield return new WaitForSeconds(1f);
+        if (healthEne5.value <= 0) yield break;
         AddDame(4, GameControler._gc.addDameSkillPassive);
         EffectChar2();
         if (healthEne5.value > 0)

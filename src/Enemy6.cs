@@ -592,6 +592,7 @@ public class Enemy6 : EnemyController
         effIce.transform.position = transform.position;
         effIce.SetActive(true);
         yield return new WaitForSeconds(1);
+        if (healthEne6.value <= 0) yield break;
         AddDame(4, GameControler._gc.addDameSkillPassive);
         EffectChar2();
         if (healthEne6.value > 0)

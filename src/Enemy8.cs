@@ -570,8 +570,8 @@ public class Enemy8 : EnemyController
 	}
 	IEnumerator DameIce()
 	{
-		// Only the start is checked; the enemy can die during the one-second wait and still take
-		// this hit and its kill bookkeeping.
+		// A dead enemy is not frozen. One that dies during the one-second wait was counted by the
+		// hit that killed it, so the frozen damage is skipped after the wait.
 		if(allAnimEne.AnimationName!= die)
 		{
 		allAnimEne.state.SetAnimation(0,idleAnimation,false);
@@ -579,6 +579,7 @@ public class Enemy8 : EnemyController
 		effIce.transform.position = transform.position;
 		effIce.SetActive(true);
 		yield return new WaitForSeconds(1);
+		if (healthEne8.value <= 0) yield break;
 		AddDame(4,GameControler._gc.addDameSkillPassive);
 		EffectChar2();
 			if(healthEne8.value >0)

@@ -465,6 +465,7 @@ public class Enemy9 : EnemyController
             effIce.transform.position = transform.position;
             effIce.SetActive(true);
             yield return new WaitForSeconds(1f);
+            if (healthEne9.value <= 0) yield break;
             AddDame(4f, GameControler._gc.addDameSkillPassive);
             EffectChar2();
             if(healthEne9.value>0)

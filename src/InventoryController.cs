@@ -561,7 +561,7 @@ public class InventoryController : MonoBehaviour
 			{
 				if (WaveController.items.Count > 0)
 				{
-					if (WaveController.items[currentSlot].type < 7)
+					if (inventorySlots[currentSlot].haveitem == 0 || WaveController.items[currentSlot].type < 7)
 					{
 						if (inventorySlots[currentSlot].haveitem == 1)
 						{

@@ -188,13 +188,13 @@ public class MenuController : MonoBehaviour
     public void BtnDungeonChallenger()
     {
         mode = 4;
-        // The first pair has no unlock check and does not set currentDungeonChallenger, so its
-        // earlier value stays.
+        // The first pair has no unlock check.
         if(currentMap == 0 || currentMap == 1)
         {
             missioninfoPanel.listdungeon[0] = 5;
             missioninfoPanel.listdungeon[1] = 10;
             missioninfoPanel.listdungeon[2] = 15;
+            currentDungeonChallenger = missioninfoPanel.listdungeon[0];
             missioninfoPanel.DisplayDungeonChallenger();
         }
         else if(currentMap == 2 || currentMap == 3)

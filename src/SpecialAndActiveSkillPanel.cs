@@ -127,6 +127,7 @@ public class SpecialAndActiveSkillPanel : MonoBehaviour
                 if (DataString.coin >= WaveController.wc.priceUpgardeActiveSkill[WaveController.activeSkills[asbcurrent.index].level - 1])
                 {
                     DataString.coin -= WaveController.wc.priceUpgardeActiveSkill[WaveController.activeSkills[asbcurrent.index].level - 1];
+                    MenuController.mc.DisplayResources();
                     MenuController.mc.DoDailyQuest(2, WaveController.wc.priceUpgardeActiveSkill[WaveController.activeSkills[asbcurrent.index].level - 1]);
                     WaveController.activeSkills[asbcurrent.index].level++;
                     // Refreshes price and button after the level change, hiding the button once

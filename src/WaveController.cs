@@ -6,8 +6,8 @@ using LitJson;
 
 /// <summary>
 /// Game tables and saved state. The static lists are read once a run from Resources/GameData.json,
-/// each replaced by its saved value under its DataString key when there is one, and saved on quit
-/// and pause.
+/// each replaced by its saved value under its DataString key when there is one, shown in the menu's
+/// coin and diamond counters, and saved on quit and pause.
 /// </summary>
 public class WaveController : MonoBehaviour
 {
@@ -80,6 +80,11 @@ public class WaveController : MonoBehaviour
         archis = LoadList<Archivment>(data, DataString.ARCHIVMENTINFO, "archis");
         liecs = LoadList<ListItemEquipChar>(data, DataString.KEY_ITEMSELECTEDCHAR, "liecs");
         items = LoadList<Item>(data, DataString.KEY_ITEM, "items");
+    }
+
+    void Start()
+    {
+        MenuController.mc.DisplayResources();
     }
 
     static int LoadInt(JsonData data, string key, string name)

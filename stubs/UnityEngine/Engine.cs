@@ -187,8 +187,9 @@ namespace UnityEngine
                     if (!a.isTrigger && !b.isTrigger) continue;
                     var ba = a.Body(); if (ba != null && ba == b.Body()) continue;
                     if (!a.Overlaps(b) || !touching.Add((a, b))) continue;
-                    foreach (var c in a.gameObject.components.ToList()) Send(c, "OnTriggerEnter2D", b);
-                    foreach (var c in b.gameObject.components.ToList()) Send(c, "OnTriggerEnter2D", a);
+                    // An object deactivated by an earlier message of this frame gets no more messages.
+                    if (a.gameObject.activeInHierarchy) foreach (var c in a.gameObject.components.ToList()) Send(c, "OnTriggerEnter2D", b);
+                    if (b.gameObject.activeInHierarchy) foreach (var c in b.gameObject.components.ToList()) Send(c, "OnTriggerEnter2D", a);
                 }
         }
 
@@ -261,7 +262,7 @@ namespace UnityEngine
             for (var t = src.GetType(); t != typeof(Component); t = t.BaseType)
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (f.IsNotSerialized || f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
+                    if (f.IsDefined(typeof(NonSerializedAttribute)) || f.IsInitOnly || (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null)) continue;
                     f.SetValue(dst, Remap(f.GetValue(src), map));
                 }
         }
