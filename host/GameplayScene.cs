@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using System.Reflection;
 using Spine.Unity;
@@ -30,6 +29,8 @@ public static partial class Scenes
             .Concat(Enumerable.Range(1, 15).Select(Enemy)).ToList();
         Root<SpawnEnemyCtrl>(true).posSpawns = new[] { -10f, -6f, 6f, 10f }.Select(x => Point("posSpawn", null, x)).ToList();
         FillAll();
+        // The raid boss's bar: only raid mode shows it.
+        ((GameControler)single[typeof(GameControler)]).healthBoss.gameObject.SetActive(false);
     }
 
     static Transform Point(string name, GameObject parent, float x)
@@ -61,10 +62,8 @@ public static partial class Scenes
         var f = e.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public);
         bool shoots = f.Any(x => x.Name.StartsWith("bullet"));
         foreach (var (name, x) in new[] { ("sightEnd", 12f), ("sightAtk", shoots ? 6f : 2f), ("sightRun", 1.5f), ("spawn", 1f) })
-        {
-            foreach (var side in new[] { ("Left", -x), ("Right", x) })
-                f.FirstOrDefault(p => p.Name == name + side.Item1)?.SetValue(e, Point(name + side.Item1, go, side.Item2));
-        }
+            foreach (var (side, sx) in new[] { ("Left", -x), ("Right", x) })
+                f.FirstOrDefault(p => p.Name == name + side)?.SetValue(e, Point(name + side, go, sx));
         Fill(e, go);
         filled.Add(e);
         foreach (var bullet in f.Where(x => x.Name.StartsWith("bullet"))) ((GameObject)bullet.GetValue(e)).SetActive(false);

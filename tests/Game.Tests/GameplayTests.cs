@@ -64,6 +64,7 @@ public class GameplayTests
         Assert.Equal(100 - damage, Health(enemy).value);
         Assert.Equal(health + damage * 0.5f, CharControl._char.currentHealth);
         Assert.Contains("\"1 HIT\"", Play.Do("show txtCombo"));
+        Assert.Contains(SoundManager._sound.hitCharacter1, SoundManager._sound.au.played);
         while (Health(enemy).value > damage) Play.Do("hit Char1 " + at);
         Assert.Contains("txtNumberEnemy: \"2/2\"", Play.Do("show txtNumber"));
         Assert.Equal(exp, hero.exp);
