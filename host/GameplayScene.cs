@@ -16,9 +16,9 @@ public static partial class Scenes
     static void Gameplay()
     {
         Begin();
-        Counts["pooledObjects"] = 0;
         for (int n = 1; n <= 15; n++) Inside["healthEne" + n] = "healthEnemy" + n;
-        foreach (var type in new[] { typeof(GameControler), typeof(SpawnController), typeof(MutilKill), typeof(SoundManager) })
+        // WaveController is here too, so that quitting or pausing in a mission saves the game.
+        foreach (var type in new[] { typeof(WaveController), typeof(GameControler), typeof(SpawnController), typeof(MutilKill), typeof(SoundManager) })
             Add(new GameObject(type.Name), type);
         var player = Root<CharControl>(true).gameObject;
         player.name = "Player";
@@ -61,7 +61,7 @@ public static partial class Scenes
         e.allAnimEne = go.AddComponent<SkeletonAnimation>();
         var f = e.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public);
         bool shoots = f.Any(x => x.Name.StartsWith("bullet"));
-        foreach (var (name, x) in new[] { ("sightEnd", 12f), ("sightAtk", shoots ? 6f : 2f), ("sightRun", 1.5f), ("spawn", 1f) })
+        foreach (var (name, x) in new[] { ("sightEnd", 12f), ("sightAtk", shoots ? 11f : 2f), ("sightRun", 1.5f), ("spawn", 1f) })
             foreach (var (side, sx) in new[] { ("Left", -x), ("Right", x) })
                 f.FirstOrDefault(p => p.Name == name + side)?.SetValue(e, Point(name + side, go, sx));
         Fill(e, go);

@@ -37,7 +37,7 @@ public static partial class Scenes
     };
 
     /// <summary>GameObject fields and scripts' own objects that start hidden (panels, overlays, warnings, effects); the others are shown.</summary>
-    static readonly Regex HiddenAtStart = new Regex("(?i)(?<!start)panel|warning|canvas|confirm|^TableTestE$|^InfoNewitem$|effect(?!btn)|^tutImgs|^maps|^dialog$");
+    static readonly Regex HiddenAtStart = new Regex("(?i)(?<!start)panel|warning|canvas|confirm|^TableTestE$|^InfoNewitem$|(?<!selectmission)effect(?!btn)|^tutImgs|^maps|^dialog$");
 
     /// <summary>Objects that hide themselves once their clip has played, as their prefabs do.</summary>
     static readonly HashSet<string> HideAfterClip = new HashSet<string> { "warningCanvas", "levelupeffect" };

@@ -15,7 +15,7 @@ public class GameControler : MonoBehaviour {
     public float addDameSkillPassive = 1;
     public float addDamePassive = 1;
     // Life steal: while chkAddHpPssive is on, each hit heals the player by damage x addHpPssive.
-    public float addHpPssive;
+    public float addHpPssive = 0.1f;
     public bool chkAddHpPssive;
 
     void Awake()

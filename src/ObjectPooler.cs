@@ -8,7 +8,7 @@ using UnityEngine;
 public class ObjectPooler : MonoBehaviour {
     public static ObjectPooler sharedInstance;
     public List<GameObject> objectsToPool;
-    public List<GameObject> pooledObjects = new List<GameObject>();
+    private List<GameObject> pooledObjects = new List<GameObject>();
 
     void Awake()
     {

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using LitJson;
 
@@ -39,7 +37,7 @@ public class WaveController : MonoBehaviour
     void Awake()
     {
         wc = this;
-        JsonData data = JsonMapper.ToObject(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "GameData.json")));
+        JsonData data = JsonMapper.ToObject(Resources.Load<TextAsset>("GameData").text);
         priceUpgradeWeaponArmor = JsonMapper.ToObject<List<int>>(data["priceUpgradeWeaponArmor"].ToJson());
         priceUpgardeActiveSkill = JsonMapper.ToObject<List<int>>(data["priceUpgardeActiveSkill"].ToJson());
         if (loaded)
@@ -84,7 +82,10 @@ public class WaveController : MonoBehaviour
 
     void Start()
     {
-        MenuController.mc.DisplayResources();
+        if (MenuController.mc != null)
+        {
+            MenuController.mc.DisplayResources();
+        }
     }
 
     static int LoadInt(JsonData data, string key, string name)

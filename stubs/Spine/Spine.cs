@@ -19,7 +19,6 @@ namespace Spine
     public class TrackEntry
     {
         public Animation Animation;
-        public bool Loop;
         public float AttachmentThreshold, MixDuration;
     }
 
@@ -29,7 +28,7 @@ namespace Spine
 
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            return tracks[trackIndex] = new TrackEntry { Animation = new Animation(animationName, Animation.Length), Loop = loop };
+            return tracks[trackIndex] = new TrackEntry { Animation = new Animation(animationName, Animation.Length) };
         }
 
         public TrackEntry AddEmptyAnimation(int trackIndex, float mixDuration, float delay)
@@ -72,11 +71,7 @@ namespace Spine.Unity
         public Skeleton Skeleton { get { return skeleton; } }
 
         /// <summary>Track 0's animation; it keeps its name after a non-looping animation has played.</summary>
-        public string AnimationName
-        {
-            get { return state.GetCurrent(0)?.Animation.name; }
-            set { state.SetAnimation(0, value, true); }
-        }
+        public string AnimationName { get { return state.GetCurrent(0)?.Animation.name; } }
 
         public void ClearState() { state.ClearTracks(); }
 

@@ -16,7 +16,7 @@ namespace UnityEngine
         public static readonly Dictionary<string, Action> Scenes = new Dictionary<string, Action>();
         /// <summary>Exceptions thrown by the scripts' messages, as Unity's console would list them.</summary>
         public static readonly List<Exception> Errors = new List<Exception>();
-        public static string sceneName = "";
+        internal static string sceneName = "";
         /// <summary>Set once the game has quit (Application.Quit or the host's quit).</summary>
         public static bool HasQuit;
 
@@ -88,7 +88,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a message method by name, private ones too; an exception is logged, not thrown.</summary>
-        public static void Send(Component c, string message, params object[] args)
+        internal static void Send(Component c, string message, params object[] args)
         {
             if (!(c is MonoBehaviour mb)) return;
             var m = Find(c.GetType(), message);
@@ -198,6 +198,7 @@ namespace UnityEngine
         public static void LoadScene(string name)
         {
             if (!Scenes.TryGetValue(name, out var build)) throw new ArgumentException("no scene named " + name);
+            pendingScene = null;
             foreach (var go in objects) { go.destroyed = true; foreach (var c in go.components) c.destroyed = true; }
             objects.Clear();
             coroutines.Clear();

@@ -28,9 +28,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        /// <summary>The length of the clip on every layer: the clips are missing art.</summary>
-        public float clipLength = 1f;
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { length = clipLength }; }
+        /// <summary>Every clip lasts one second: the clips are missing art.</summary>
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { length = 1f }; }
     }
 
     public class ParticleSystem : Component

@@ -47,7 +47,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         public Transform transform { get; }
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -144,12 +143,10 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopAllCoroutines()
+        internal void StopAllCoroutines()
         {
             foreach (var co in Engine.coroutines) if (co.owner == (object)this) co.done = true;
         }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Transform : Component

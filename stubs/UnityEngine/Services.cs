@@ -1,5 +1,5 @@
 // Stand-in for Unity's engine services: Time (a simulated clock), Debug, Application, PlayerPrefs
-// (kept in one file), Input (key presses handed in by the host) and LayerMask.
+// (kept in one file), Input (key presses handed in by the host), LayerMask and Resources.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -13,7 +13,6 @@ namespace UnityEngine
         /// <summary>The fixed step of one frame.</summary>
         public static float deltaTime { get { return 1f / 30f; } }
         internal static double now;
-        public static float time { get { return (float)now; } }
         public static int frameCount { get; internal set; }
     }
 
@@ -21,6 +20,20 @@ namespace UnityEngine
     {
         public static void Log(object message) { Console.WriteLine(message); }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+    }
+
+    public class TextAsset : Object
+    {
+        public string text;
+    }
+
+    /// <summary>Reads the game's Resources folder, which the build copies beside the program.</summary>
+    public static class Resources
+    {
+        public static T Load<T>(string path) where T : TextAsset, new()
+        {
+            return new T { name = path, text = File.ReadAllText(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json")) };
+        }
     }
 
     public enum SystemLanguage { English, Vietnamese }
@@ -37,7 +50,7 @@ namespace UnityEngine
         public static void Quit() { Engine.Quit(); }
     }
 
-    public enum KeyCode { None, Escape }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
@@ -85,7 +98,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Data.ints[key] = value; }
         public static void SetString(string key, string value) { Data.strings[key] = value; }
         public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.strings.ContainsKey(key); }
-        public static void DeleteAll() { Data.ints.Clear(); Data.strings.Clear(); }
         public static void Save() { File.WriteAllText(Path, JsonSerializer.Serialize(Data)); }
     }
 }
