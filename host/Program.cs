@@ -16,7 +16,9 @@ public static class Program
     public static int Main(string[] args)
     {
         Scenes.Register();
+        // MainMenu loads first; its first frame runs the Start methods before the player can do anything.
         Engine.LoadScene("MainMenu");
+        Engine.Frame();
         var input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;
         for (string line; !Engine.HasQuit && (line = input.ReadLine()) != null;)
         {
