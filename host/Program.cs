@@ -81,6 +81,14 @@ public static class Program
         var target = Find(p[0].Substring(0, dot));
         var method = target.GetType().GetMethod(p[0].Substring(dot + 1), BindingFlags.Public | BindingFlags.Instance);
         if (method == null) throw new ArgumentException("no method " + p[0]);
+        // A button that a player could not press: the script's field named like the method, or "btn" and the method.
+        foreach (var f in target.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+            if (string.Equals(f.Name, method.Name, StringComparison.OrdinalIgnoreCase) || string.Equals(f.Name, "btn" + method.Name, StringComparison.OrdinalIgnoreCase))
+            {
+                var go = f.GetValue(target) as GameObject ?? (f.GetValue(target) as Component)?.gameObject;
+                if (go != null && !go.activeInHierarchy) return "refused: " + f.Name + " is hidden\n";
+                if (go != null && go.GetComponent<Button>() is Button b && !b.interactable) return "refused: " + f.Name + " is off\n";
+            }
         object[] args = method.GetParameters().Select(x => (object)(x.ParameterType == typeof(int) ? int.Parse(p[1]) : p.Length > 1 ? p[1] : null)).ToArray();
         method.Invoke(target, args);
         return "";
@@ -98,11 +106,17 @@ public static class Program
         return "";
     }
 
-    /// <summary>What a player would see: each active object's path with its text, sprite, slider value and
-    /// button state, and the scripts on it as click addresses them.</summary>
+    /// <summary>What a player would see: each active object's path with its text, sprite, slider value,
+    /// button and sound state, and the scripts on it as click addresses them; an object that a script's
+    /// field names though it holds none of these, by its path alone.</summary>
     public static string Show(string filter)
     {
         var counts = new System.Collections.Generic.Dictionary<string, int>();
+        var named = new System.Collections.Generic.HashSet<GameObject>();
+        foreach (var script in Engine.Objects.SelectMany(o => o.GetComponents<MonoBehaviour>()))
+            foreach (var f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+                foreach (var v in f.GetValue(script) is IList list && !(f.GetValue(script) is string) ? list.Cast<object>() : new[] { f.GetValue(script) })
+                    if ((v as GameObject ?? (v as Component)?.gameObject) is GameObject g) named.Add(g);
         var sb = new System.Text.StringBuilder();
         foreach (var go in Engine.Objects.ToList())
         {
@@ -117,15 +131,16 @@ public static class Program
                     case Slider s: return "slider " + s.value.ToString(CultureInfo.InvariantCulture) + "/" + s.maxValue.ToString(CultureInfo.InvariantCulture);
                     case Button b: return b.interactable ? "button" : "button (off)";
                     case InputField f: return "input \"" + f.text + "\"";
+                    case AudioSource a: return a.mute ? "sound muted" : "sound on";
                     case Spine.Unity.SkeletonAnimation a: return "[" + type + "#" + (counts[type] - 1) + "] " + a.AnimationName + " x " + a.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture);
                     case MonoBehaviour _: return "[" + type + "#" + (counts[type] - 1) + "]";
                     default: return null;
                 }
             }).Where(x => x != null).ToList();
-            if (!go.activeInHierarchy || parts.Count == 0) continue;
+            if (!go.activeInHierarchy || (parts.Count == 0 && !named.Contains(go))) continue;
             string path = go.name;
             for (var t = go.transform.parent; t != null; t = t.parent) path = t.gameObject.name + "/" + path;
-            string row = path + ": " + string.Join(" ", parts);
+            string row = parts.Count == 0 ? path : path + ": " + string.Join(" ", parts);
             if (row.Contains(filter)) sb.AppendLine(row);
         }
         return sb.ToString();

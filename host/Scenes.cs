@@ -23,7 +23,7 @@ public static partial class Scenes
     {
         ["maps"] = 8, ["bgSprite"] = 8, ["HPIF"] = 15, ["DamageIF"] = 15, ["LevelIF"] = 15, ["nameeIF"] = 6, ["numbereIF"] = 6,
         ["tutImgs"] = 3, ["itemSprites"] = 10, ["itemSprite"] = 24, ["bdgs"] = 0, ["GridShop"] = 8, ["GridShopRaid"] = 7, ["srs"] = 9,
-        ["pageItem"] = 6, ["inventorySlots"] = 48, ["allBtn"] = 2, ["btnhilightSp"] = 2, ["btnnormalSp"] = 2, ["itemselectedImgs"] = 3, ["levelitemselectedTexts"] = 3,
+        ["pageItem"] = 6, ["ShopRaidPanel.srs"] = 7, ["ShopRaidPanel.TabShop"] = 3, ["inventorySlots"] = 48, ["allBtn"] = 2, ["btnhilightSp"] = 2, ["btnnormalSp"] = 2, ["itemselectedImgs"] = 3, ["levelitemselectedTexts"] = 3,
     };
 
     /// <summary>Children that the scripts reach by index (transform.GetChild), by the field's name.</summary>
@@ -63,10 +63,22 @@ public static partial class Scenes
         ["nameskillInInfoPanelSkill"] = "skillinfoPanel", ["unlockbouderInInfoPanelSkill"] = "skillinfoPanel", ["levelunlockInInfoPanelSkill"] = "unlockbouderInInfoPanelSkill",
         ["itemnewImg"] = "InfoNewitem", ["nameitemnewText"] = "InfoNewitem", ["damagenewItemText"] = "InfoNewitem", ["hpnewItemText"] = "InfoNewitem",
         ["crithitnewItemText"] = "InfoNewitem", ["critratenewItemText"] = "InfoNewitem",
+        ["srdailyquest"] = "dailyquestPanel", ["btnget2Diamond"] = "dailyquestPanel",
+        ["srs"] = "TabShop", ["GridShop"] = "srs", ["GridShopRaid"] = "srs",
+    };
+
+    /// <summary>Where a list's entries sit in another list's entries when not shared out in order: the
+    /// shops' scroll views in their tabs (weapon sub-tabs in the weapon tab, each other grid in a tab of its own).</summary>
+    static readonly Dictionary<string, int[]> InsideEntries = new Dictionary<string, int[]>
+    {
+        ["ShopPanel.srs"] = new[] { 0, 1, 1, 1, 1, 1, 2, 3, 4 }, ["ShopRaidPanel.srs"] = new[] { 0, 0, 0, 0, 0, 1, 2 },
     };
 
     /// <summary>Fields that the scene file leaves empty: the script sets them itself.</summary>
     static readonly HashSet<string> Unset = new HashSet<string> { "asbcurrent", "bouderIap" };
+
+    /// <summary>The day's quests in the daily quest panel, one per WaveController.dqtemps entry.</summary>
+    const int DailyQuests = 5;
 
     /// <summary>Support-skill entries: no field names them; the mission panel holds one per WaveController.skillsupports entry.</summary>
     const int SkillSupports = 6;
@@ -104,6 +116,8 @@ public static partial class Scenes
         for (int i = 0; i < SkillSupports; i++)
             ((SkillSupportBouder)Child(single[typeof(MissionInfoPanel)].gameObject, "skillsupports" + i, typeof(SkillSupportBouder), true)).index = i;
         FillAll();
+        for (int i = 0; i < DailyQuests; i++)
+            ((BouderDailyQuest)Child(menu.srdailyquest.gameObject, "dailyquest" + i, typeof(BouderDailyQuest), true)).index = i;
         // Each map's mission points, ten missions a map.
         for (int m = 0; m < menu.maps.Count; m++)
             for (int i = 0; i < menu.maps[m].transform.childCount; i++)
@@ -168,7 +182,7 @@ public static partial class Scenes
 
     /// <summary>Fills the null serialized fields of a script or a serializable holder of art: plain
     /// objects and Inside's holders first, so that widgets can be put inside them.</summary>
-    static void Fill(object target, GameObject owner)
+    static void Fill(object target, GameObject owner, string prefix = "")
     {
         foreach (var f in Serialized(target.GetType()).OrderBy(f => f.FieldType != typeof(GameObject) && !Inside.ContainsValue(f.Name)))
         {
@@ -188,17 +202,19 @@ public static partial class Scenes
                 f.SetValue(target, value = Activator.CreateInstance(f.FieldType));
             if (isList && value is IList list && list.Count == 0)
             {
-                int n = Counts.TryGetValue(f.Name, out var c) ? c : DefaultCount;
-                for (int i = 0; i < n; i++) list.Add(Make(element, f.Name, f.Name + i, Within(target, f.Name, i, n) ?? parent, true));
+                int n = Counts.TryGetValue(target.GetType().Name + "." + f.Name, out var c) || Counts.TryGetValue(f.Name, out c) ? c : DefaultCount;
+                for (int i = 0; i < n; i++) list.Add(Make(element, f.Name, prefix + f.Name + i, Within(target, f.Name, i, n) ?? parent, true));
             }
-            else if (value == null) f.SetValue(target, Make(f.FieldType, f.Name, f.Name, parent, false));
+            else if (value == null) f.SetValue(target, Make(f.FieldType, f.Name, prefix + f.Name, parent, false));
         }
     }
 
-    /// <summary>The holder of entry i of n when a list sits inside another list: shared out in order (slots in pages).</summary>
+    /// <summary>The holder of entry i of n when a list sits inside another list: as InsideEntries says, else shared out in order (slots in pages).</summary>
     static GameObject Within(object target, string field, int i, int n)
     {
-        return Inside.TryGetValue(field, out var p) && target.GetType().GetField(p)?.GetValue(target) is IList holders && holders.Count > 0 ? (GameObject)holders[i * holders.Count / n] : null;
+        if (!Inside.TryGetValue(field, out var p) || !(target.GetType().GetField(p)?.GetValue(target) is IList holders) || holders.Count == 0) return null;
+        var holder = holders[InsideEntries.TryGetValue(target.GetType().Name + "." + field, out var at) ? at[i] : i * holders.Count / n];
+        return holder as GameObject ?? ((Component)holder).gameObject;
     }
 
     static bool Makes(Type type)
@@ -233,7 +249,7 @@ public static partial class Scenes
             return c;
         }
         var holder = Activator.CreateInstance(type);
-        Fill(holder, parent);
+        Fill(holder, parent, name + ".");
         return holder;
     }
 

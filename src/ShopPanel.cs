@@ -522,6 +522,7 @@ public class ShopPanel : MonoBehaviour
                         // to it.
                         MenuController.mc.DoDailyQuest(2, WaveController.charinfos[currentChar].coinprice);
                         WaveController.charinfos[currentChar].unlock = 1;
+                        MenuController.mc.DisplayResources();
                         btnUnlockCoin.SetActive(false);
                         lockcharBouder.SetActive(false);
                         btnSelect.gameObject.SetActive(true);
@@ -573,6 +574,7 @@ public class ShopPanel : MonoBehaviour
                 {
                     DataString.diamond -= WaveController.charinfos[currentChar].diamondprice;
                     WaveController.charinfos[currentChar].unlock = 1;
+                    MenuController.mc.DisplayResources();
                     btnUnlockCoin.SetActive(false);
                     btnUnlockDiamond.SetActive(false);
                     lockcharBouder.SetActive(false);

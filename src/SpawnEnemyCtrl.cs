@@ -44,6 +44,11 @@ public class SpawnEnemyCtrl : MonoBehaviour {
     {
         if (currentNumberEnemy <= 0)
         {
+            // In survival the best wave is the most waves cleared in one run.
+            if (MenuController.mode == 2 && currentWave + 1 > DataString.bestwave)
+            {
+                DataString.bestwave = currentWave + 1;
+            }
             if (currentWave < WaveController.missions[mission].waves.Count - 1)
             {
                 currentWave++;

@@ -20,6 +20,8 @@ public class WaveController : MonoBehaviour
     public static List<DailyGift> dailygifts;
     public static List<DailyQuest> dailyquests;
     public static List<DailyQuest> dqtemps;
+    // The text of each quest index, English and Vietnamese.
+    public static List<string> dailyquestTexts, dailyquestTextsVN;
     public static List<Archivment> archis;
     public static List<EnemyInfo> enemys;
     public static List<ListItemEquipChar> liecs;
@@ -46,6 +48,8 @@ public class WaveController : MonoBehaviour
         }
         loaded = true;
         dailyquests = JsonMapper.ToObject<List<DailyQuest>>(data["dailyquests"].ToJson());
+        dailyquestTexts = JsonMapper.ToObject<List<string>>(data["dailyquestTexts"].ToJson());
+        dailyquestTextsVN = JsonMapper.ToObject<List<string>>(data["dailyquestTextsVN"].ToJson());
         enemys = JsonMapper.ToObject<List<EnemyInfo>>(data["enemys"].ToJson());
         allitemInShop = JsonMapper.ToObject<List<AllItemInShop>>(data["allitemInShop"].ToJson());
         allitemInShopRaid = JsonMapper.ToObject<List<AllItemInShop>>(data["allitemInShopRaid"].ToJson());

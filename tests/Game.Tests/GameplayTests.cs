@@ -94,6 +94,20 @@ public class GameplayTests
         Assert.Empty(Engine.Errors);
     }
 
+    [Fact]
+    public void ASurvivalRunRaisesTheBestWave()
+    {
+        Play.NewGame();
+        Play.Do("click MenuController.BtnSurvivalMode", "click MissionInfoPanel.BtnPlay", "wait 4");
+        KillAll();
+        Play.Do("wait 4");
+        Assert.Equal(1, DataString.bestwave);
+        KillAll();
+        Play.Do("wait 1");
+        Assert.Contains("infoText: \"BEST WAVE 2\"", Play.Do("click MenuController.BtnSurvivalMode", "show MissionInfoPanel"));
+        Assert.Equal(0, DataString.missionpass);
+    }
+
     [Theory]
     [InlineData(-1, 20, "NumBerHit(Clone)")]
     [InlineData(99, 50, "NumBerCritHit(Clone)")]

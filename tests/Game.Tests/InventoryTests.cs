@@ -10,13 +10,18 @@ public class InventoryTests
     static InventoryController Inv => MenuController.mc.InventoryPanel;
 
     /// <summary>A new game: buys the shop's entries (list, index) with coins (pay 0) or diamonds (1) as
-    /// their buy buttons do, then opens the inventory.</summary>
+    /// their buy buttons do, on the tab that shows them, then opens the inventory.</summary>
     static void Open(params (int list, int index, int pay)[] buys)
     {
         Play.NewGame();
         Play.Do("click MenuController.BtnStart", "wait 2", "click MenuController.BtnShowShop", "wait 0.1");
         foreach (var b in buys)
-            Engine.Objects.SelectMany(o => o.GetComponents<ItemBouderInShop>()).First(s => s.indexlist == b.list && s.index == b.index).BuyItem(b.pay);
+        {
+            var entry = Engine.Objects.SelectMany(o => o.GetComponents<ItemBouderInShop>()).First(s => s.indexlist == b.list && s.index == b.index);
+            int grid = MenuController.mc.ShopPanel.GridShop.FindIndex(g => g.transform == entry.transform.parent);
+            Play.Do(grid <= 5 ? "click ShopPanel.Display 1" : "click ShopPanel.Display " + (grid - 4), grid <= 5 ? "click ShopPanel.ChangeTabWeapon " + grid : "wait 0", "wait 0.1");
+            entry.BuyItem(b.pay);
+        }
         Play.Do("click MenuController.BtnExitShop", "click MenuController.BtnShowInventory");
     }
 
@@ -36,7 +41,7 @@ public class InventoryTests
     {
         Open(Fist);
         string shown = Play.Do("show InventoryController");
-        Assert.Contains("inventoryPanel/pageItem0/inventorySlots0/itemImg: image itemSprite0", shown);
+        Assert.Contains("inventoryPanel/pageItem0/inventorySlots0/itemImg: image itemSprites0.itemSprite0", shown);
         Assert.Contains("inventorySlots0/itemImg/numberText: \"Lv.1\"", shown);
         Assert.DoesNotContain("inventorySlots1/itemImg", shown);
         Assert.DoesNotContain("pageItem1", shown);
@@ -99,7 +104,7 @@ public class InventoryTests
         Assert.Contains("descriptionText: \"DO YOU WANT TO EQUIP THIS EQUIPMENT?\"", Play.Do("show selectconfirmPanel"));
         Play.Do("click InventoryController.BtnConfirmSelectItem");
         Assert.Same(first, WaveController.liecs[0].itemSelectedChar[0]);
-        Assert.Contains("itemselectedImgs0: image itemSprite0", Play.Do("show itemselectedImgs"));
+        Assert.Contains("itemselectedImgs0: image itemSprites0.itemSprite0", Play.Do("show itemselectedImgs"));
         var second = WaveController.items[1];
         Play.Do("click InventorySlot#1.BtnSelect", "click InventoryController.BtnShowConfirmSelectItem 0");
         Assert.Contains("DO YOU WANT TO CHANGE EQUIPMENT", Play.Do("show selectconfirmPanel"));

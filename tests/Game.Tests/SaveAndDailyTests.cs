@@ -111,18 +111,47 @@ public class SaveAndDailyTests
     }
 
     [Fact]
-    public void TwoDiamondBonusOnlyAtFiveQuestsDoneAndOnce()
+    public void AFinishedQuestIsGotOnceAndCounted()
     {
         Play.NewGame();
-        Play.Do("click MenuController.BtnStart", "wait 3");
-        DataString.totaldailyquestdone = 4;
-        Assert.Contains("btnget2Diamond: button (off)", Play.Do("click MenuController.BtnDailyQuest 0", "show btnget2Diamond"));
-        DataString.totaldailyquestdone = 5;
-        Assert.Contains("btnget2Diamond: button image", Play.Do("click MenuController.BtnDailyQuest 0", "show btnget2Diamond"));
-        int diamond = DataString.diamond;
-        string shown = Play.Do("click MenuController.BtnGet2Diamond", "click MenuController.BtnDailyQuest 1", "click MenuController.BtnDailyQuest 0", "show");
-        Assert.Contains("diamondText: \"" + (diamond + 2) + "\"", shown);
+        Play.Do("click MenuController.BtnStart", "wait 3", "click MenuController.BtnDailyGift 1");
+        UnityEngine.Random.InitState(1);
+        WaveController.wc.RandomDailyQuest();
+        int buy = WaveController.dqtemps.FindIndex(q => q.index == 1 && q.total == 1);
+        Play.Do("click MenuController.BtnShowShop", "click ItemBouderInShop#0.BtnShowConfirm 1", "click MenuController.BtnBuyNewItem",
+                "click MenuController.BtnOknewItem", "click MenuController.BtnExitShop");
+        string shown = Play.Do("click MenuController.BtnDailyQuest 0", "show dailyquestPanel");
+        Assert.Equal(5, Count(shown, "/nameText: \""));
+        Assert.Contains("dailyquest" + buy + "/nameText: \"BUY ITEMS\"", shown);
+        Assert.Contains("dailyquest" + buy + "/numberText: \"1/1\"", shown);
+        Assert.Equal(1, Count(shown, "/btnGet"));
+        Assert.Contains("dailyquest" + buy + "/btnGet", shown);
         Assert.Contains("btnget2Diamond: button (off)", shown);
+
+        shown = Play.Do("click BouderDailyQuest#" + buy + ".BtnGet", "show");
+        Assert.Equal(1, WaveController.dqtemps[buy].done);
+        Assert.Equal(1, DataString.totaldailyquestdone);
+        Assert.DoesNotContain("btnGet", shown);
+        Assert.DoesNotContain("warningdailyquest", shown);
+        Assert.StartsWith("refused", Play.Do("click BouderDailyQuest#" + buy + ".BtnGet"));
+        Assert.Equal(1, DataString.totaldailyquestdone);
+    }
+
+    [Fact]
+    public void TheFifthQuestGotTurnsOnTheTwoDiamondBonusPaidOnce()
+    {
+        Play.NewGame();
+        Play.Do("click MenuController.BtnStart", "wait 3", "click MenuController.BtnDailyGift 1");
+        Assert.StartsWith("refused", Play.Do("click MenuController.BtnGet2Diamond"));
+        foreach (var q in WaveController.dqtemps) q.current = q.total;
+        Play.Do("click MenuController.BtnDailyQuest 0");
+        for (int i = 0; i < 4; i++) Play.Do("click BouderDailyQuest#" + i + ".BtnGet");
+        Assert.Contains("btnget2Diamond: button (off)", Play.Do("show btnget2Diamond"));
+        int diamond = DataString.diamond;
+        string shown = Play.Do("click BouderDailyQuest#4.BtnGet", "show btnget2Diamond", "click MenuController.BtnGet2Diamond", "click MenuController.BtnGet2Diamond", "show diamondText");
+        Assert.Contains("btnget2Diamond: button image", shown);
+        Assert.Contains("refused: btnget2Diamond is off", shown);
+        Assert.Contains("diamondText: \"" + (diamond + 2) + "\"", shown);
         Assert.Equal(-1, DataString.totaldailyquestdone);
     }
 
@@ -139,5 +168,11 @@ public class SaveAndDailyTests
         Assert.Equal(WaveController.archis.Count, rows.Count);
         Assert.Equal(new[] { "0/20", "1/1", "2/3", "2/5", "2/10", "2/20", "0/1" }, rows.Skip(9).Take(7));
         Assert.Contains("warningArchivment: image", shown);
+        Assert.Equal(1, Count(shown, "btnGet"));
+
+        shown = Play.Do("click BouderArchivment#10.BtnGet", "show");
+        Assert.Equal(1, WaveController.archis[10].done);
+        Assert.DoesNotContain("btnGet", shown);
+        Assert.DoesNotContain("warningArchivment", shown);
     }
 }

@@ -98,12 +98,16 @@ public class ShopTests
         foreach (var name in new[] { "Fronze Hammer", "Fronze DB", "Chaos Fist" })
             WaveController.allitemInShop[0].alliteminShops.Add(new ItemInShop { name = name, damages = new List<int> { 1, 2 } });
         WaveController.allitemInShop[1].alliteminShops.Add(new ItemInShop { name = "Internal Armor", type = 5 });
-        string shown = Open("click ShopPanel.Display 1", "show ShopPanel/GridShop");
-        Assert.Contains("GridShop1/ibis(Clone)/nameText: \"Fronze Fist\"", shown);
+        // Each tab shows its own grid alone: the weapon sub-tabs 1 to 3, then the armour and jewellery tabs.
+        var tabs = new[] { new[] { "Display 1" }, new[] { "ChangeTabWeapon 2" }, new[] { "ChangeTabWeapon 3" }, new[] { "Display 2" }, new[] { "Display 3" } };
+        var shownByTab = tabs.Select(t => Open(t.Select(c => "click ShopPanel." + c).Append("show GridShop").ToArray())).ToList();
+        string shown = string.Concat(shownByTab);
+        Assert.Equal(new[] { "GridShop1", "GridShop2", "GridShop3", "GridShop6", "GridShop7" }, shownByTab.Select(s => string.Join(",", System.Text.RegularExpressions.Regex.Matches(s, @"GridShop\d").Select(m => m.Value).Distinct())));
+        Assert.Contains("TabShop1/srs1/GridShop1/ibis(Clone)/nameText: \"Fronze Fist\"", shown);
         Assert.Contains("GridShop2/ibis(Clone)/nameText: \"Fronze Spear\"", shown);
         Assert.Contains("GridShop3/ibis(Clone)/nameText: \"Fronze Sword\"", shown);
-        Assert.Contains("GridShop6/ibis(Clone)/nameText: \"Fronze Armor\"", shown);
-        Assert.Contains("GridShop7/ibis(Clone)/nameText: \"Fronze Necklace\"", shown);
+        Assert.Contains("TabShop2/srs6/GridShop6/ibis(Clone)/nameText: \"Fronze Armor\"", shown);
+        Assert.Contains("TabShop3/srs7/GridShop7/ibis(Clone)/nameText: \"Fronze Necklace\"", shown);
         Assert.Equal(19, Engine.Objects.SelectMany(o => o.GetComponents<ItemBouderInShop>()).Count(e => e.nameText.text != ""));
         foreach (var (name, grid) in new[] { ("Fronze Hammer", 4), ("Fronze DB", 5), ("Chaos Fist", 1), ("Internal Armor", 6) })
         {
@@ -120,13 +124,15 @@ public class ShopTests
         DataString.missionpass = 5;
         Open("click ShopPanel.Display 1");
         var fist = Entry("Fire Dragon's Fist");
-        Assert.Equal(new[] { "20-40", "20-40(%)", "2-4(%)", "300", "10", "PASS MISSION 5", "itemSprite4" },
+        Assert.Equal(new[] { "20-40", "20-40(%)", "2-4(%)", "300", "10", "PASS MISSION 5", "itemSprites0.itemSprite4" },
             new[] { fist.damageText.text, fist.crithitText.text, fist.critrateText.text, fist.coinText.text, fist.diamondText.text, fist.levelunlockText.text, fist.displayImg.sprite.name });
         Assert.False(fist.lockObj.activeSelf || fist.btnbuybydiamond.activeSelf);
+        Open("click ShopPanel.Display 2");
         var armor = Entry("Fallen Angel's Armor");
         Assert.Equal("200-400", armor.hpText.text);
         Assert.True(armor.hpText.gameObject.activeSelf && !armor.damageText.gameObject.activeSelf);
         Assert.True(armor.lockObj.activeSelf && armor.btnbuybydiamond.activeSelf);
+        Open("click ShopPanel.Display 3");
         var necklace = Entry("Fronze Necklace");
         Assert.Equal("5-10(%)", necklace.crithitText.text);
         Assert.False(necklace.hpText.gameObject.activeSelf || necklace.damageText.gameObject.activeSelf);
@@ -144,7 +150,7 @@ public class ShopTests
         var item = WaveController.items.Single();
         Assert.Contains("nameitemnewText: \"Fronze Fist\"", shown);
         Assert.Contains("damagenewItemText: \"" + item.damage + "\"", shown);
-        Assert.Contains("itemnewImg: image itemSprite0", shown);
+        Assert.Contains("itemnewImg: image itemSprites0.itemSprite0", shown);
         Assert.Contains("MenuController/coinText: \"400\"", shown);
         Assert.False(Mc.confirmbuyNewitem.activeSelf);
         Assert.Equal(new[] { 1, 100 }, WaveController.dqtemps.Select(q => q.current));
@@ -238,7 +244,7 @@ public class ShopTests
         data.indexSprite = 23;
         Open("click ShopPanel.Display 1");
         Assert.Equal(sprite, data.indexSprite);
-        Assert.Equal("itemSprite" + sprite, Entry(name).displayImg.sprite.name);
+        Assert.Equal("itemSprites0.itemSprite" + sprite, Entry(name).displayImg.sprite.name);
     }
 
     [Fact]
@@ -246,16 +252,19 @@ public class ShopTests
     {
         Play.NewGame();
         DataString.raidpoint = 120;
-        string shown = Open("click ShopRaidPanel.Display 0", "show ShopRaidPanel");
+        string shown = Open("click ShopRaidPanel.Display 0", "click ShopRaidPanel.ChangeTabWeapon 2", "show ShopRaidPanel");
+        string armor = Open("click ShopRaidPanel.Display 1", "show ShopRaidPanel");
+        string jewelry = Open("click ShopRaidPanel.Display 2", "show ShopRaidPanel");
         Assert.Contains("ShopRaidPanel/raidpointText: \"120\"", shown);
         Assert.Contains("ShopRaidPanel/btnTab0: image highlightBtn0", shown);
-        Assert.Contains("ShopRaidPanel/TabWeapon0: image weaponhighlightBtn0", shown);
-        Assert.Contains("GridShopRaid2/ibis(Clone)/nameText: \"Darkness Sword\"", shown);
+        Assert.Contains("ShopRaidPanel/TabWeapon2: image weaponhighlightBtn2", shown);
+        Assert.Contains("TabShop0/srs2/GridShopRaid2/ibis(Clone)/nameText: \"Darkness Sword\"", shown);
         Assert.Contains("GridShopRaid2/ibis(Clone)/damageText: \"50-100\"", shown);
-        Assert.Contains("GridShopRaid2/ibis(Clone)/displayImg: image itemSprite11", shown);
-        Assert.Contains("GridShopRaid5/ibis(Clone)/hpText: \"250-500\"", shown);
-        Assert.Contains("GridShopRaid6/ibis(Clone)/critrateText: \"5-10(%)\"", shown);
-        Assert.Contains("GridShopRaid6/ibis(Clone)/priceText: \"50\"", shown);
+        Assert.Contains("GridShopRaid2/ibis(Clone)/displayImg: image itemSprites2.itemSprite11", shown);
+        Assert.Equal(new[] { "GridShopRaid2", "GridShopRaid5", "GridShopRaid6" }, new[] { shown, armor, jewelry }.Select(s => string.Join(",", System.Text.RegularExpressions.Regex.Matches(s, @"GridShopRaid\d").Select(m => m.Value).Distinct())));
+        Assert.Contains("TabShop1/srs5/GridShopRaid5/ibis(Clone)/hpText: \"250-500\"", armor);
+        Assert.Contains("TabShop2/srs6/GridShopRaid6/ibis(Clone)/critrateText: \"5-10(%)\"", jewelry);
+        Assert.Contains("GridShopRaid6/ibis(Clone)/priceText: \"50\"", jewelry);
     }
 
     [Fact]

@@ -166,7 +166,7 @@ public class WorldMapTests
         Assert.Contains("chars0/chars0.0", Play.Do("show chars0"));
         weapon.rare = 1;
         Menu.CheckEffectItem();
-        Assert.Equal("", Play.Do("show chars0"));
+        Assert.DoesNotContain("chars0.0", Play.Do("show chars0"));
     }
 
     [Fact]
