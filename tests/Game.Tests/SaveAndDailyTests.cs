@@ -102,7 +102,7 @@ public class SaveAndDailyTests
         WaveController.wc.RandomDailyQuest();
         Assert.Contains(WaveController.dqtemps, q => q.index == 1 && q.total == 1);
 
-        string shown = Play.Do("click MenuController.BtnShowShop", "click ItemBouderInShop#0.BtnShowConfirm 1", "click MenuController.BtnBuyNewItem", "show warningdailyquest");
+        string shown = Play.Do("click MenuController.BtnShowShop", "click ShopPanel.Display 3", "click ItemBouderInShop#0.BtnShowConfirm 1", "click MenuController.BtnBuyNewItem", "show warningdailyquest");
         Assert.All(WaveController.dqtemps.Where(q => q.index == 1), q => Assert.Equal(1, q.current));
         Assert.All(WaveController.dqtemps.Where(q => q.index == 2), q => Assert.Equal(0, q.current));
         Assert.Contains("warningdailyquest: image", shown);
@@ -118,7 +118,7 @@ public class SaveAndDailyTests
         UnityEngine.Random.InitState(1);
         WaveController.wc.RandomDailyQuest();
         int buy = WaveController.dqtemps.FindIndex(q => q.index == 1 && q.total == 1);
-        Play.Do("click MenuController.BtnShowShop", "click ItemBouderInShop#0.BtnShowConfirm 1", "click MenuController.BtnBuyNewItem",
+        Play.Do("click MenuController.BtnShowShop", "click ShopPanel.Display 3", "click ItemBouderInShop#0.BtnShowConfirm 1", "click MenuController.BtnBuyNewItem",
                 "click MenuController.BtnOknewItem", "click MenuController.BtnExitShop");
         string shown = Play.Do("click MenuController.BtnDailyQuest 0", "show dailyquestPanel");
         Assert.Equal(5, Count(shown, "/nameText: \""));

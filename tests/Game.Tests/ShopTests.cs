@@ -74,6 +74,7 @@ public class ShopTests
         Assert.Contains("\"YOU MUST PASS MISSION REQUIRE TO UNLOCK\"", locked);
         Assert.Contains("\"SUCCESS\"", paid);
         Assert.Equal(1000, DataString.coin);
+        Assert.Contains("coinText: \"1000\"", Play.Do("show MenuController/coinText"));
         Assert.Equal(1, WaveController.charinfos[1].unlock);
     }
 
