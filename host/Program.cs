@@ -85,7 +85,7 @@ public static class Program
         foreach (var f in target.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
             if (string.Equals(f.Name, method.Name, StringComparison.OrdinalIgnoreCase) || string.Equals(f.Name, "btn" + method.Name, StringComparison.OrdinalIgnoreCase))
             {
-                var go = f.GetValue(target) as GameObject ?? (f.GetValue(target) as Component)?.gameObject;
+                var go = Scenes.ObjectOf(f.GetValue(target));
                 if (go != null && !go.activeInHierarchy) return "refused: " + f.Name + " is hidden\n";
                 if (go != null && go.GetComponent<Button>() is Button b && !b.interactable) return "refused: " + f.Name + " is off\n";
             }
@@ -114,9 +114,9 @@ public static class Program
         var counts = new System.Collections.Generic.Dictionary<string, int>();
         var named = new System.Collections.Generic.HashSet<GameObject>();
         foreach (var script in Engine.Objects.SelectMany(o => o.GetComponents<MonoBehaviour>()))
-            foreach (var f in script.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
-                foreach (var v in f.GetValue(script) is IList list && !(f.GetValue(script) is string) ? list.Cast<object>() : new[] { f.GetValue(script) })
-                    if ((v as GameObject ?? (v as Component)?.gameObject) is GameObject g) named.Add(g);
+            foreach (var value in script.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).Select(f => f.GetValue(script)))
+                foreach (var v in value is IList list ? list.Cast<object>() : new[] { value })
+                    if (Scenes.ObjectOf(v) is GameObject g) named.Add(g);
         var sb = new System.Text.StringBuilder();
         foreach (var go in Engine.Objects.ToList())
         {

@@ -195,7 +195,7 @@ public static partial class Scenes
                 continue;
             }
             var holder = Inside.TryGetValue(f.Name, out var p) ? target.GetType().GetField(p)?.GetValue(target) : null;
-            var parent = holder as GameObject ?? (holder as Component)?.gameObject ?? owner;
+            var parent = ObjectOf(holder) ?? owner;
             bool isList = f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>);
             var element = isList ? f.FieldType.GetGenericArguments()[0] : null;
             if (value == null && isList && Makes(element))
@@ -214,7 +214,13 @@ public static partial class Scenes
     {
         if (!Inside.TryGetValue(field, out var p) || !(target.GetType().GetField(p)?.GetValue(target) is IList holders) || holders.Count == 0) return null;
         var holder = holders[InsideEntries.TryGetValue(target.GetType().Name + "." + field, out var at) ? at[i] : i * holders.Count / n];
-        return holder as GameObject ?? ((Component)holder).gameObject;
+        return ObjectOf(holder);
+    }
+
+    /// <summary>The object a field's value stands for: the object itself, or a component's object; else null.</summary>
+    public static GameObject ObjectOf(object value)
+    {
+        return value as GameObject ?? (value as Component)?.gameObject;
     }
 
     static bool Makes(Type type)

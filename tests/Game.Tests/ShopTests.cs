@@ -19,6 +19,12 @@ public class ShopTests
         return Engine.Objects.SelectMany(o => o.GetComponents<ItemBouderInShop>()).First(e => e.nameText.text == name);
     }
 
+    /// <summary>The grids that a show lists, in order, each once (grid is GridShop or GridShopRaid).</summary>
+    static string Grids(string shown, string grid)
+    {
+        return string.Join(",", System.Text.RegularExpressions.Regex.Matches(shown, grid + @"\d").Select(m => m.Value).Distinct());
+    }
+
     static ItemBouderInRaidShop RaidEntry(string name)
     {
         return Engine.Objects.SelectMany(o => o.GetComponents<ItemBouderInRaidShop>()).First(e => e.nameText.text == name);
@@ -103,7 +109,7 @@ public class ShopTests
         var tabs = new[] { new[] { "Display 1" }, new[] { "ChangeTabWeapon 2" }, new[] { "ChangeTabWeapon 3" }, new[] { "Display 2" }, new[] { "Display 3" } };
         var shownByTab = tabs.Select(t => Open(t.Select(c => "click ShopPanel." + c).Append("show GridShop").ToArray())).ToList();
         string shown = string.Concat(shownByTab);
-        Assert.Equal(new[] { "GridShop1", "GridShop2", "GridShop3", "GridShop6", "GridShop7" }, shownByTab.Select(s => string.Join(",", System.Text.RegularExpressions.Regex.Matches(s, @"GridShop\d").Select(m => m.Value).Distinct())));
+        Assert.Equal(new[] { "GridShop1", "GridShop2", "GridShop3", "GridShop6", "GridShop7" }, shownByTab.Select(s => Grids(s, "GridShop")));
         Assert.Contains("TabShop1/srs1/GridShop1/ibis(Clone)/nameText: \"Fronze Fist\"", shown);
         Assert.Contains("GridShop2/ibis(Clone)/nameText: \"Fronze Spear\"", shown);
         Assert.Contains("GridShop3/ibis(Clone)/nameText: \"Fronze Sword\"", shown);
@@ -262,7 +268,7 @@ public class ShopTests
         Assert.Contains("TabShop0/srs2/GridShopRaid2/ibis(Clone)/nameText: \"Darkness Sword\"", shown);
         Assert.Contains("GridShopRaid2/ibis(Clone)/damageText: \"50-100\"", shown);
         Assert.Contains("GridShopRaid2/ibis(Clone)/displayImg: image itemSprites2.itemSprite11", shown);
-        Assert.Equal(new[] { "GridShopRaid2", "GridShopRaid5", "GridShopRaid6" }, new[] { shown, armor, jewelry }.Select(s => string.Join(",", System.Text.RegularExpressions.Regex.Matches(s, @"GridShopRaid\d").Select(m => m.Value).Distinct())));
+        Assert.Equal(new[] { "GridShopRaid2", "GridShopRaid5", "GridShopRaid6" }, new[] { shown, armor, jewelry }.Select(s => Grids(s, "GridShopRaid")));
         Assert.Contains("TabShop1/srs5/GridShopRaid5/ibis(Clone)/hpText: \"250-500\"", armor);
         Assert.Contains("TabShop2/srs6/GridShopRaid6/ibis(Clone)/critrateText: \"5-10(%)\"", jewelry);
         Assert.Contains("GridShopRaid6/ibis(Clone)/priceText: \"50\"", jewelry);
