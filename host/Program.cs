@@ -91,6 +91,7 @@ public static class Program
             }
         object[] args = method.GetParameters().Select(x => (object)(x.ParameterType == typeof(int) ? int.Parse(p[1]) : p.Length > 1 ? p[1] : null)).ToArray();
         method.Invoke(target, args);
+        Engine.Frame(); // the frame that draws what the click changed
         return "";
     }
 
