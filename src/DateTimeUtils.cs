@@ -70,13 +70,13 @@ public class DateTimeUtils : MonoBehaviour
     }
     /// <summary>
     /// Formats a number of seconds. Example: 3725 gives "1:02:05" and 90061 gives "1:01:01". When
-    /// there are days the hours field is dropped, and the days value is not padded.
+    /// there are days the hours field is dropped, and the days value is not padded. A time that
+    /// has passed (a negative duration) shows as "00:00".
     /// </summary>
     public String GetStringDateTime(float duration)
     {
-        // Seconds outside the TimeSpan range make FromSeconds throw. Callers pass a negative value
-        // after the time has passed.
-        TimeSpan spanTime = TimeSpan.FromSeconds(duration);
+        // Seconds outside the TimeSpan range make FromSeconds throw.
+        TimeSpan spanTime = TimeSpan.FromSeconds(duration < 0 ? 0 : duration);
         string day = string.Empty, hour = string.Empty, min = string.Empty, sec = string.Empty;
 
         int sec2 = spanTime.Seconds;

@@ -332,6 +332,8 @@ public class Enemy1 : EnemyController
 
     void OnTriggerEnter2D(Collider2D collision)
     {
+        // A dead enemy takes no more hits, so a kill is counted and rewarded once.
+        if (healthEne1.value <= 0) return;
         switch (collision.gameObject.tag)
         {
             case "Char1":
@@ -356,8 +358,7 @@ public class Enemy1 : EnemyController
                 else
                 {
                     // The death sequence is exp gain, then the kill counter, then the HUD text,
-                    // then the death style. Unlike the fireball case it has no dieOne guard, so
-                    // every lethal hit decrements again.
+                    // then the death style.
                     EndRoutine();
                     WaveController.charinfos[DataString.currentChar].exp += exp;
                     SpawnEnemyCtrl.sec.currentNumberEnemy -= 1;

@@ -259,6 +259,8 @@ public class Enemy10 : EnemyController
 		}
 	}
 	void OnTriggerEnter2D(Collider2D collision){
+		// A dead enemy takes no more hits, so a kill is counted and rewarded once.
+		if (healthEne10.value <= 0) return;
 		switch (collision.gameObject.tag) {
 		case "Char1":
 			AddDame (1, 1);

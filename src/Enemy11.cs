@@ -279,6 +279,8 @@ public class Enemy11 : EnemyController
     }
     void OnTriggerEnter2D(Collider2D collision)
     {
+        // A dead enemy takes no more hits, so a kill is counted and rewarded once.
+        if (healthEne11.value <= 0) return;
         // Each tag sets a damage multiplier, a hit effect and a knockback size. Basic character
         // hits use multipliers 1 and 1. Skills use 2 to 5 times the passive skill bonus, and they
         // also trigger the fall clip.

@@ -277,6 +277,8 @@ public class Enemy12 : EnemyController
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
+        // A dead enemy takes no more hits, so a kill is counted and rewarded once.
+        if (healthEne12.value <= 0) return;
         switch (collision.gameObject.tag)
         {
             case "Char1":

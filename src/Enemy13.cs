@@ -378,6 +378,8 @@ public class Enemy13 : EnemyController
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
+        // A dead enemy takes no more hits, so a kill is counted and rewarded once.
+        if (healthEne13.value <= 0) return;
         switch (collision.gameObject.tag)
         {
             case "Char1":
@@ -484,9 +486,8 @@ public class Enemy13 : EnemyController
                         EndRoutine();
                         WaveController.charinfos[DataString.currentChar].exp += exp;
 
-                        // Only this path uses dieOne to keep the counter from being decremented
-                        // twice while the die animation is still playing; the other paths
-                        // decrement on every killing hit.
+                        // This path also uses dieOne to keep the counter from being decremented
+                        // twice while the die animation is still playing.
                         if (dieOne == 1)
                         {
                             dieOne = 2;

@@ -352,6 +352,8 @@ public class Enemy14 : EnemyController
 
 	private void OnTriggerEnter2D(Collider2D collision)
 	{
+		// A dead enemy takes no more hits, so a kill is counted and rewarded once.
+		if (healthEne14.value <= 0) return;
 		switch (collision.gameObject.tag)
 		{
 		case "Char1":
@@ -375,8 +377,7 @@ public class Enemy14 : EnemyController
 			{
 				EndRoutine();
 				// Kill rewards: exp goes to the current character, the remaining-enemy counter
-				// goes down, and the label shows remaining/wave total. Triggers that arrive after
-				// death can run this again, because the collider is only disabled in RanDomDie.
+				// goes down, and the label shows remaining/wave total.
 				WaveController.charinfos[DataString.currentChar].exp += exp;
 				SpawnEnemyCtrl.sec.currentNumberEnemy--;
 				SpawnEnemyCtrl.sec.txtNumberEnemy.text = string.Empty + SpawnEnemyCtrl.sec.currentNumberEnemy + "/" + WaveController.missions[SpawnEnemyCtrl.sec.mission].waves[SpawnEnemyCtrl.sec.currentWave].totalkill;

@@ -257,6 +257,8 @@ public class Enemy15 : EnemyController
     }
     void OnTriggerEnter2D(Collider2D collision)
     {
+        // A dead enemy takes no more hits, so a kill is counted and rewarded once.
+        if (healthEne15.value <= 0) return;
         switch (collision.gameObject.tag)
         {
             case "Char1":

@@ -366,6 +366,8 @@ public class Enemy2 : EnemyController
     #region 
     void OnTriggerEnter2D(Collider2D collision)
     {
+        // A dead enemy takes no more hits, so a kill is counted and rewarded once.
+        if (healthEne2.value <= 0) return;
 
         switch (collision.gameObject.tag)
         {
@@ -482,9 +484,8 @@ public class Enemy2 : EnemyController
                    
                     EndRoutine();
                     WaveController.charinfos[DataString.currentChar].exp += exp;
-                    // Only this branch guards the kill counter with dieOne, so only FireBall is
-                    // kept from counting the same death more than once. OnDisable resets dieOne to
-                    // 1 so a pooled enemy counts again on its next life.
+                    // This branch also guards the kill counter with dieOne. OnDisable resets
+                    // dieOne to 1 so a pooled enemy counts again on its next life.
                     if(dieOne == 1 )
                     {
                         dieOne = 2;

@@ -311,6 +311,8 @@ public class Enemy3 : EnemyController
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
+        // A dead enemy takes no more hits, so a kill is counted and rewarded once.
+        if (healthEne3.value <= 0) return;
         switch (collision.gameObject.tag)
         {
             case "Char1":

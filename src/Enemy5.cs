@@ -335,6 +335,8 @@ public class Enemy5 : EnemyController
     }
     void OnTriggerEnter2D(Collider2D collision)
     {
+        // A dead enemy takes no more hits, so a kill is counted and rewarded once.
+        if (healthEne5.value <= 0) return;
         switch (collision.gameObject.tag)
         {
             case "Char1":

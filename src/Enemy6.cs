@@ -259,6 +259,8 @@ public class Enemy6 : EnemyController
     }
     void OnTriggerEnter2D(Collider2D collision)
     {
+        // A dead enemy takes no more hits, so a kill is counted and rewarded once.
+        if (healthEne6.value <= 0) return;
         switch (collision.gameObject.tag)
         {
             case "Char1":
@@ -372,10 +374,10 @@ public class Enemy6 : EnemyController
                 {
                     EndRoutine();
                     WaveController.charinfos[DataString.currentChar].exp += exp;
-                    // Only this branch guards the kill counter with dieOne, so repeated FireBall
+                    // This branch also guards the kill counter with dieOne, so repeated FireBall
                     // triggers on an already dead enemy decrement currentNumberEnemy once.
-                    // Experience is still added on every entry. dieOne is reset to 1 in OnDisable,
-                    // so a pooled enemy counts again when reused.
+                    // dieOne is reset to 1 in OnDisable, so a pooled enemy counts again when
+                    // reused.
                     if (dieOne == 1)
                     {
                         dieOne = 2;

@@ -387,6 +387,8 @@ public class Enemy7 : EnemyController
     }
     void OnTriggerEnter2D(Collider2D collision)
     {
+        // A dead enemy takes no more hits, so a kill is counted and rewarded once.
+        if (healthEne7.value <= 0) return;
         switch (collision.gameObject.tag)
         {
             case "Char1":

@@ -51,9 +51,11 @@ public class Enemy9 : EnemyController
         allAnimEne.ClearState();
         chkAtLeft = false;
         chkAtRight = false;
+        checkAt = false;
         checkIce = false;
         // Resetting these flags makes a pooled enemy start clean. Otherwise it would still see the
-        // player, stay frozen, or skip the FireBall kill-count step.
+        // player, keep the attack flag of a death mid-attack and not turn, stay frozen, or skip the
+        // FireBall kill-count step.
         dieOne = 1;
     }
     public override void Start()

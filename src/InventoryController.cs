@@ -901,8 +901,8 @@ public class InventoryController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Cycles DataString.currentChar through the heroes, wrapping at both ends. Only the hero
-	/// display and the equip icons are redrawn here.
+	/// Cycles DataString.currentChar through the heroes, wrapping at both ends, and redraws the
+	/// hero display, the equip icons, the totals and the weapon effect for that hero.
 	/// </summary>
 	public void BtnChangeChar(int i)
 	{
@@ -928,6 +928,8 @@ public class InventoryController : MonoBehaviour
 		}
 		DisplayChar();
 		DisplayItemSelected();
+		DisplayDetail();
+		CheckItemEffect();
 	}
 
 	/// <summary>

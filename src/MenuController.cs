@@ -1003,9 +1003,8 @@ public class MenuController : MonoBehaviour
                             }
 
                             // The stack and its counters are added only while a slot is free. When
-                            // the slots are full, itemtempcalculate stays set and the panel stays
-                            // active. The next frame then takes the else branch with this unsaved
-                            // item.
+                            // the slots are full, the unsaved stack is let go and the panel closed,
+                            // so nothing is credited or charged for it.
                             if (WaveController.items.Count < DataString.numberslotUnblock)
                             {
                                 WaveController.items.Add(itemtempcalculate);
@@ -1051,6 +1050,11 @@ public class MenuController : MonoBehaviour
                                     }
                                     DisplayResources();
                                 }
+                                panel.SetActive(false);
+                            }
+                            else
+                            {
+                                itemtempcalculate = null;
                                 panel.SetActive(false);
                             }
                             break;

@@ -142,6 +142,31 @@ public class GameplayTests
         Assert.Contains("fall", Play.Do("show " + Address(enemy)));
     }
 
+    /// <summary>Enemy3 (row 7) frozen with the player on its left, in its attack range, starts no
+    /// attack until the ice is gone.</summary>
+    [Fact]
+    public void AFrozenEnemyDoesNotAttackAPlayerOnItsLeft()
+    {
+        Play.NewGame();
+        PlayRow(7, 1);
+        Play.Do("wait 4");
+        var enemy = (Enemy3)Alive().Single();
+        Health(enemy).maxValue = 100000;
+        Health(enemy).value = 100000;
+        string at = Address(enemy);
+        for (int i = 0; i < 10; i++)
+        {
+            Play.Do("move " + at + " " + (CharControl._char.transform.position.x + 1) + " " + enemy.transform.position.y, "wait 0.5", "hit boxSkill1Char2 " + at);
+            Assert.True(enemy.chkAtLeft);
+            for (int frame = 0; frame < 27; frame++)
+            {
+                Engine.Frame();
+                Assert.Equal(enemy.idleAnimation, enemy.allAnimEne.AnimationName);
+            }
+            Play.Do("wait 1");
+        }
+    }
+
     /// <summary>A frozen enemy killed by another hit before its ice damage lands dies once: one kill
     /// counted, its exp given once, and the wave goes on.</summary>
     [Fact]
@@ -183,22 +208,22 @@ public class GameplayTests
         var a = Alive()[0];
         var b = Alive()[1];
         Play.Do("move " + Address(b) + " 0 5", "hit FireBall " + Address(a));
-        Fireballs(a);
+        Hits(a, "FireBall");
         Assert.Equal(1, SpawnEnemyCtrl.sec.currentNumberEnemy);
         Play.Do("wait 2", "hit FireBall " + Address(b));
-        Fireballs(b);
+        Hits(b, "FireBall");
         Play.Do("wait 4");
         Assert.True(a.gameObject.activeSelf);
         Assert.Equal(1, SpawnEnemyCtrl.sec.currentNumberEnemy);
         Play.Do("hit FireBall " + Address(a));
-        Fireballs(a);
+        Hits(a, "FireBall");
         Assert.Equal(0, SpawnEnemyCtrl.sec.currentNumberEnemy);
     }
 
-    /// <summary>Two fireballs reach the enemy in the same frame.</summary>
-    static void Fireballs(EnemyController e)
+    /// <summary>Two hits with that tag reach the enemy in the same frame.</summary>
+    static void Hits(EnemyController e, string tag)
     {
-        var boxes = Enumerable.Range(0, 2).Select(i => new GameObject("fireball") { tag = "FireBall" }).ToList();
+        var boxes = Enumerable.Range(0, 2).Select(i => new GameObject("hit") { tag = tag }).ToList();
         foreach (var box in boxes)
         {
             box.transform.position = e.transform.position;
@@ -206,6 +231,33 @@ public class GameplayTests
         }
         Engine.Frame();
         boxes.ForEach(box => box.SetActive(false));
+    }
+
+    /// <summary>Two lethal hits of one frame on a dying enemy of each type count one kill and give its exp once.</summary>
+    [Fact]
+    public void EachEnemyTypeHitTwiceAtDeathIsCountedOnce()
+    {
+        Play.NewGame();
+        for (int row = 0; row < 15; row++)
+        {
+            bool dying = false;
+            for (int attempt = 0; attempt < 20 && !dying; attempt++)
+            {
+                PlayRow(row, 2);
+                Play.Do("wait 4");
+                var enemy = Alive()[0];
+                Play.Do("move " + Address(Alive()[1]) + " 0 5");
+                Health(enemy).value = 1;
+                float exp = WaveController.charinfos[0].exp;
+                Hits(enemy, "Char1");
+                dying = enemy.gameObject.activeSelf;
+                string name = enemy.GetType().Name;
+                Assert.Equal((name, 1), (name, SpawnEnemyCtrl.sec.currentNumberEnemy));
+                Assert.Equal((name, exp + WaveController.enemys[row].exp), (name, WaveController.charinfos[0].exp));
+            }
+            Assert.True(dying);
+        }
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]

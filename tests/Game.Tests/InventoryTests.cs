@@ -218,7 +218,10 @@ public class InventoryTests
         Open();
         Play.Do("click InventoryController.BtnChangeChar 1");
         Assert.Equal(4, DataString.currentChar);
-        Assert.Contains("nameCharText: \"Blader Lv.1\"", Play.Do("show InventoryController/nameCharText"));
+        string shown = Play.Do("show InventoryController/");
+        Assert.Contains("nameCharText: \"Blader Lv.1\"", shown);
+        Assert.Contains("damageText: \"" + WaveController.charinfos[4].damage + "\"", shown);
+        Assert.Contains("hpText: \"" + WaveController.charinfos[4].hp + "\"", shown);
         Play.Do("click InventoryController.BtnChangeChar 0");
         Assert.Equal(0, DataString.currentChar);
     }

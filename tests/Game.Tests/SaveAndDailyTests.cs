@@ -86,6 +86,7 @@ public class SaveAndDailyTests
     [InlineData(3725, "1:02:05")]
     [InlineData(90061, "1:01:01")]
     [InlineData(65, "01:05")]
+    [InlineData(-5, "00:00")]
     public void CountdownTextDropsHoursWhenThereAreDays(float seconds, string text)
     {
         Assert.Equal(text, DateTimeUtils.GetInstance().GetStringDateTime(seconds));
