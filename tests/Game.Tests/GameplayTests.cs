@@ -167,10 +167,9 @@ public class GameplayTests
         }
     }
 
-    /// <summary>A frozen enemy killed by another hit before its ice damage lands dies once: one kill
-    /// counted, its exp given once, and the wave goes on.</summary>
-    [Fact]
-    public void EachEnemyTypeKilledWhileFrozenIsCountedOnce()
+    /// <summary>For each enemy type, two on screen: `kill` kills the first until it dies through its die
+    /// animation (the other death hides it at once). One kill is counted, its exp given once, and the wave goes on.</summary>
+    static void EachTypeDiesOnce(System.Action<EnemyController> kill)
     {
         Play.NewGame();
         for (int row = 0; row < 15; row++)
@@ -181,10 +180,9 @@ public class GameplayTests
                 PlayRow(row, 2);
                 Play.Do("wait 4");
                 var enemy = Alive()[0];
-                Play.Do("move " + Address(Alive()[1]) + " 0 5", "hit boxSkill1Char2 " + Address(enemy));
+                Play.Do("move " + Address(Alive()[1]) + " 0 5");
                 float exp = WaveController.charinfos[0].exp;
-                for (int i = 0; i < 5 && Health(enemy).value > 0; i++) Play.Do("hit FireBall " + Address(enemy));
-                // The die animation keeps the enemy on screen past its ice damage; the other death hides it at once.
+                kill(enemy);
                 dying = enemy.gameObject.activeSelf;
                 Play.Do("wait 1.5");
                 string name = enemy.GetType().Name;
@@ -194,6 +192,17 @@ public class GameplayTests
             Assert.True(dying);
         }
         Assert.Empty(Engine.Errors);
+    }
+
+    /// <summary>A frozen enemy killed by another hit before its ice damage lands.</summary>
+    [Fact]
+    public void EachEnemyTypeKilledWhileFrozenIsCountedOnce()
+    {
+        EachTypeDiesOnce(enemy =>
+        {
+            Play.Do("hit boxSkill1Char2 " + Address(enemy));
+            for (int i = 0; i < 5 && Health(enemy).value > 0; i++) Play.Do("hit FireBall " + Address(enemy));
+        });
     }
 
     /// <summary>Enemy6 (row 3) always dies through its die animation, so the second fireball of the
@@ -233,31 +242,15 @@ public class GameplayTests
         boxes.ForEach(box => box.SetActive(false));
     }
 
-    /// <summary>Two lethal hits of one frame on a dying enemy of each type count one kill and give its exp once.</summary>
+    /// <summary>Two lethal hits of one frame on an enemy with 1 health left.</summary>
     [Fact]
     public void EachEnemyTypeHitTwiceAtDeathIsCountedOnce()
     {
-        Play.NewGame();
-        for (int row = 0; row < 15; row++)
+        EachTypeDiesOnce(enemy =>
         {
-            bool dying = false;
-            for (int attempt = 0; attempt < 20 && !dying; attempt++)
-            {
-                PlayRow(row, 2);
-                Play.Do("wait 4");
-                var enemy = Alive()[0];
-                Play.Do("move " + Address(Alive()[1]) + " 0 5");
-                Health(enemy).value = 1;
-                float exp = WaveController.charinfos[0].exp;
-                Hits(enemy, "Char1");
-                dying = enemy.gameObject.activeSelf;
-                string name = enemy.GetType().Name;
-                Assert.Equal((name, 1), (name, SpawnEnemyCtrl.sec.currentNumberEnemy));
-                Assert.Equal((name, exp + WaveController.enemys[row].exp), (name, WaveController.charinfos[0].exp));
-            }
-            Assert.True(dying);
-        }
-        Assert.Empty(Engine.Errors);
+            Health(enemy).value = 1;
+            Hits(enemy, "Char1");
+        });
     }
 
     [Fact]
