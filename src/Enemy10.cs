@@ -74,9 +74,9 @@ public class Enemy10 : EnemyController
 	}
 	public override void Update () {
 		base.Update ();
-		RayCastingE3 ();
+		RayCastingE10 ();
 	}
-	void RayCastingE3(){
+	void RayCastingE10(){
 		DellayRaycasE10 ();
 		if (stoppedLeft || stoppedRight) {
 			if (!chkAtLeft && !chkAtRight && !checkAt) {
@@ -155,7 +155,7 @@ public class Enemy10 : EnemyController
 					// This is read right after SetAnimation, so it is the length of attack2. Idle
 					// returns when that time is up.
 					var time = allAnimEne.AnimationState.GetCurrent (0).Animation.Duration;
-					StartCoroutine (DellayAnimEne3 (time));
+					StartCoroutine (DellayAnimEne10 (time));
 					break;
 				case 2:
 				case 3:
@@ -176,7 +176,7 @@ public class Enemy10 : EnemyController
 	/// This only resets to idle if the enemy is still alive, so it never overrides the die
 	/// animation.
 	/// </summary>
-	IEnumerator DellayAnimEne3(float time){
+	IEnumerator DellayAnimEne10(float time){
 		yield return new WaitForSeconds (time);
 		if (healthEne10.value > 0) {
 			if (!checkIce) {
@@ -220,7 +220,7 @@ public class Enemy10 : EnemyController
 		}
 	}
 	IEnumerator DellayBoxAt(){
-		// The melee hitbox turns on 0.6 seconds into attack2. DellayAnimEne3 turns it off when the
+		// The melee hitbox turns on 0.6 seconds into attack2. DellayAnimEne10 turns it off when the
 		// animation ends.
 		yield return new WaitForSeconds (0.6f);
 		boxAttack.enabled = true;
@@ -255,7 +255,7 @@ public class Enemy10 : EnemyController
 			SoundManager._sound.PlayDef_Enemy10 ();
 			// The hit reaction lasts one second, then idle returns and checkAt clears if the enemy
 			// is still alive.
-			StartCoroutine (DellayAnimEne3 (1));
+			StartCoroutine (DellayAnimEne10 (1));
 		}
 	}
 	void OnTriggerEnter2D(Collider2D collision){

@@ -39,7 +39,7 @@ public class Enemy11 : EnemyController
         StartCoroutine(DellayAtEne11());
         StartCoroutine(DellayHeatl());
         // The strike box starts off. DellayBox turns it on partway into an attack, and
-        // DellayAnimEne6 or Enemy11Die turns it off again.
+        // DellayAnimEne11 or Enemy11Die turns it off again.
         boxAttack.SetActive(false);
     }
     public void OnDisable()
@@ -172,9 +172,9 @@ public class Enemy11 : EnemyController
                             // at most ±0.24 units when the strike begins.
                             transform.position = Vector3.Lerp(transform.position, new Vector3(transform.position.x + Random.Range(-1.2f,1.2f), transform.position.y, transform.position.z), 0.2f);
                             // The clip was just set on track 0, so this reads the new clip's
-                            // length. DellayAnimEne6 uses it to return to idle when the clip ends.
+                            // length. DellayAnimEne11 uses it to return to idle when the clip ends.
                             timer = allAnimEne.AnimationState.GetCurrent(0).Animation.duration;
-                            StartCoroutine(DellayAnimEne6(timer));
+                            StartCoroutine(DellayAnimEne11(timer));
                         }
                         break;
                     case 3:
@@ -182,7 +182,7 @@ public class Enemy11 : EnemyController
                             allAnimEne.state.SetAnimation(0, "jump_back", false);
                             StartCoroutine(DellayJumpBack());
                             timer = allAnimEne.AnimationState.GetCurrent(0).Animation.duration;
-                            StartCoroutine(DellayAnimEne6(timer));
+                            StartCoroutine(DellayAnimEne11(timer));
                         }
                         break;
                 }
@@ -223,7 +223,7 @@ public class Enemy11 : EnemyController
         yield return new WaitForSeconds(timer);
         gameObject.SetActive(false);
     }
-    IEnumerator DellayAnimEne6(float time)
+    IEnumerator DellayAnimEne11(float time)
     {
         yield return new WaitForSeconds(time);
         // A dead enemy is left in its die clip. Only a living one returns to idle and clears the
@@ -272,9 +272,9 @@ public class Enemy11 : EnemyController
         if (allAnimEne.AnimationName != "fall")
         {
             allAnimEne.state.SetAnimation(0, "fall", false);
-            // Once the fall clip ends, DellayAnimEne6 returns a living, unfrozen enemy to idle.
+            // Once the fall clip ends, DellayAnimEne11 returns a living, unfrozen enemy to idle.
             float timer = allAnimEne.AnimationState.GetCurrent(0).Animation.duration;
-            StartCoroutine(DellayAnimEne6(timer));
+            StartCoroutine(DellayAnimEne11(timer));
         }
     }
     void OnTriggerEnter2D(Collider2D collision)

@@ -243,7 +243,7 @@ public class Enemy13 : EnemyController
             {
                 checkAt = true;
                 allAnimEne.state.SetAnimation(0, attack, false);
-                StartCoroutine(InBulletEne2Left());
+                StartCoroutine(InBulletEne13Left());
                 // Random.Range(int, int) excludes its upper bound, so this picks -1 or 0 and the
                 // enemy only jitters up to 0.25 units toward the left or stays put.
                 transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x + Random.Range(-1, 1), transform.position.y, transform.position.z), 0.25f);
@@ -263,7 +263,7 @@ public class Enemy13 : EnemyController
             {
                 checkAt = true;
                 allAnimEne.state.SetAnimation(0, attack, false);
-                StartCoroutine(InBulletEne2Right());
+                StartCoroutine(InBulletEne13Right());
                 transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x + Random.Range(-1, 1), transform.position.y, transform.position.z), 0.25f);
 
             }
@@ -300,14 +300,14 @@ public class Enemy13 : EnemyController
     /// The 0.5 s delay lines the shot up with the attack animation; the 180 degree Y rotation
     /// points the local right axis to the left.
     /// </summary>
-    IEnumerator InBulletEne2Left()
+    IEnumerator InBulletEne13Left()
     {
         yield return new WaitForSeconds(0.5f);
         bulletEne2.transform.position = spawnLeft.transform.position;
         bulletEne2.transform.rotation = Quaternion.Euler(0, 180, 0);
         bulletEne2.SetActive(true);
     }
-    IEnumerator InBulletEne2Right()
+    IEnumerator InBulletEne13Right()
     {
         yield return new WaitForSeconds(0.5f);
         bulletEne2.transform.position = spawnRight.transform.position;

@@ -33,7 +33,7 @@ public class Enemy15 : EnemyController
         // Enemy data is read from index 14 of WaveController.enemys.
         healthEne15.maxValue = WaveController.enemys[14].HP * SpawnController._spCtrl.lv;
         healthEne15.value = healthEne15.maxValue;
-        StartCoroutine(DellayAtEne12());
+        StartCoroutine(DellayAtEne15());
         StartCoroutine(DellayHeatl());
         StartCoroutine(SoundEnemyAppear());
         boxAttack.enabled = false;
@@ -72,16 +72,16 @@ public class Enemy15 : EnemyController
     public override void Update()
     {
         base.Update();
-        RayCastingE12();
+        RayCastingE15();
     }
     IEnumerator SoundEnemyAppear()
     {
         yield return new WaitForSeconds(1.8f);
         SoundManager._sound.PlayEnemy8_appear();
     }
-    void RayCastingE12()
+    void RayCastingE15()
     {
-        DellayRaycasE12();
+        DellayRaycasE15();
         if (stoppedLeft || stoppedRight)
         {
             if (!chkAtLeft && !chkAtRight && !checkAt && allAnimEne.AnimationName != die)
@@ -92,7 +92,7 @@ public class Enemy15 : EnemyController
                 {
                     allAnimEne.state.SetAnimation(0, fly, true);
                 }
-                MoveEnemy12();
+                MoveEnemy15();
             }
         }
         // While backing off the enemy moves away from the side it faces, one unit per second
@@ -120,7 +120,7 @@ public class Enemy15 : EnemyController
         }
         // The && binds tighter than ||: with no target in sight the fly loop always drops to idle;
         // with a target in attack range it drops only when not attacking and not frozen. Idle is
-        // what DellayAtEne12 waits for before it rolls an attack.
+        // what DellayAtEne15 waits for before it rolls an attack.
         if (!stoppedLeft && !stoppedRight || (chkAtLeft || chkAtRight) && (!checkAt && !checkIce))
         {
             if (allAnimEne.AnimationName == fly)
@@ -129,7 +129,7 @@ public class Enemy15 : EnemyController
             }
         }
     }
-    void DellayRaycasE12()
+    void DellayRaycasE15()
     {
         // Sight checks pause during the advent and back-off clips and while frozen, so the flags
         // keep their last values then.
@@ -138,7 +138,7 @@ public class Enemy15 : EnemyController
             Debug.DrawLine(sightStart.position, sightAtkLeft.position, Color.red);
             Debug.DrawLine(sightStart.position, sightAtkRight.position, Color.red);
             // The long sight lines update only while nothing is in attack range; once close,
-            // stoppedLeft and stoppedRight hold their old values and MoveEnemy12 cannot push the
+            // stoppedLeft and stoppedRight hold their old values and MoveEnemy15 cannot push the
             // enemy further in.
             if (!chkAtLeft && !chkAtRight)
             {
@@ -155,7 +155,7 @@ public class Enemy15 : EnemyController
             chkAtRight = Physics2D.Linecast(sightStart.position, sightAtkRight.position, 1 << LayerMask.NameToLayer("Character"));
         }
     }
-    IEnumerator DellayAtEne12()
+    IEnumerator DellayAtEne15()
     {
         // With int arguments the wait is 1 or 2 whole seconds, never 3 and never a fraction.
         yield return new WaitForSeconds(Random.Range(1, 3));
@@ -174,12 +174,12 @@ public class Enemy15 : EnemyController
                     case 2:
                         allAnimEne.state.SetAnimation(0, attack, false);
                         // The hitbox turns on 0.2 s into the swing and stays on until
-                        // DellayAnimEne12 or DellayWalk turns it off, or the enemy dies.
+                        // DellayAnimEne15 or DellayWalk turns it off, or the enemy dies.
                         StartCoroutine(DellayBoxAt());
                         // This reads the attack clip just set on track 0, so the idle reset below
                         // waits exactly one attack length.
                         float time = allAnimEne.AnimationState.GetCurrent(0).Animation.duration;
-                        StartCoroutine(DellayAnimEne12(time));
+                        StartCoroutine(DellayAnimEne15(time));
                         break;
                     case 3:
                         allAnimEne.state.SetAnimation(0, fly_back, true);
@@ -190,9 +190,9 @@ public class Enemy15 : EnemyController
         }
         // The coroutine restarts itself after every roll, so it keeps running until the object is
         // disabled, which stops all its coroutines; OnEnable starts a fresh chain.
-        StartCoroutine(DellayAtEne12());
+        StartCoroutine(DellayAtEne15());
     }
-    IEnumerator DellayAnimEne12(float time)
+    IEnumerator DellayAnimEne15(float time)
     {
         yield return new WaitForSeconds(time);
         // If the enemy died during the attack, the reset is skipped so the die animation is not
@@ -230,7 +230,7 @@ public class Enemy15 : EnemyController
         yield return new WaitForSeconds(Random.Range(0.5f, 0.8f));
         allAnimEne.state.SetAnimation(0, idleAnimation, true);
     }
-    void MoveEnemy12()
+    void MoveEnemy15()
     {
         if (!checkIce && allAnimEne.AnimationName != die)
         {
