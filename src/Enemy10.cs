@@ -565,9 +565,9 @@ public class Enemy10 : EnemyController
 		AddSound ();
 		// This yields 0 to 99, and the test below uses <=, so a critRate of 10 crits on 11 of 100
 		// rolls.
-		var chkCrit = Random.Range (0, 100);
+		var ranCrit = Random.Range (0, 100);
 		MutilKill._mtk.Combo ();
-		if (chkCrit <= CharControl._char.critRate) {
+		if (ranCrit <= CharControl._char.critRate) {
 			// The item damage is cast to int and then takes 80 percent with integer division, e.g.
 			// 37 becomes 2960 / 100 = 29. The sum is then multiplied by the hit's factor and by
 			// every active damage modifier.

@@ -676,9 +676,9 @@ public class Enemy11 : EnemyController
     {
         if (healthEne11.value > 0)
         {
-            GameObject nbHit = ObjectPooler.sharedInstance.GetPooledObject("NumBerCritHit");
-            nbHit.transform.position = new Vector3(spawnHit.transform.position.x + Random.Range(-1, 1), spawnHit.transform.position.y + Random.Range(0, 2), nbHit.transform.position.z);
-            nbHit.SetActive(true);
+            GameObject nbHitCrit = ObjectPooler.sharedInstance.GetPooledObject("NumBerCritHit");
+            nbHitCrit.transform.position = new Vector3(spawnHit.transform.position.x + Random.Range(-1, 1), spawnHit.transform.position.y + Random.Range(0, 2), nbHitCrit.transform.position.z);
+            nbHitCrit.SetActive(true);
         }
     }
     void AddDame(float dameSpecial, float dameSkillPassive)

@@ -661,12 +661,12 @@ public class Enemy12 : EnemyController
     void AddDame(float dameSpecial, float dameSkillPassive)
     {
         AddSound();
-        int i = UnityEngine.Random.Range(0, 100);
+        int ranCrit = UnityEngine.Random.Range(0, 100);
         // Every hit, crit or not, counts toward the combo.
         MutilKill._mtk.Combo();
         // Range(0, 100) gives 0..99 and the test uses <=, so the chance is critRate + 1 in 100.
         // For example, critRate 20 gives 21%.
-        if (i <= CharControl._char.critRate)
+        if (ranCrit <= CharControl._char.critRate)
         {
             // Item damage counts at 80% with integer math before the multipliers. For example, 55
             // * 80 / 100 = 44.

@@ -252,8 +252,8 @@ public class Enemy13 : EnemyController
             // Reads the duration of whatever is on track 0 now: the new attack if one was just
             // set, otherwise the current animation, so DellayAnimEne13 may reset to idle after a
             // fall or walk.
-            float tif = allAnimEne.AnimationState.GetCurrent(0).Animation.duration;
-            StartCoroutine(DellayAnimEne13(tif));
+            float timer = allAnimEne.AnimationState.GetCurrent(0).Animation.duration;
+            StartCoroutine(DellayAnimEne13(timer));
 
         }
         if (chkAtRight == true && checkIce == false && allAnimEne.AnimationName != fall)
@@ -267,8 +267,8 @@ public class Enemy13 : EnemyController
                 transform.position = Vector3.MoveTowards(transform.position, new Vector3(transform.position.x + Random.Range(-1, 1), transform.position.y, transform.position.z), 0.25f);
 
             }
-            float tif = allAnimEne.AnimationState.GetCurrent(0).Animation.duration;
-            StartCoroutine(DellayAnimEne13(tif));
+            float timer = allAnimEne.AnimationState.GetCurrent(0).Animation.duration;
+            StartCoroutine(DellayAnimEne13(timer));
 
         }
 

@@ -249,8 +249,8 @@ public class Enemy14 : EnemyController
 						StartCoroutine(InBulletEne14Right());
 						base.transform.position = Vector3.MoveTowards(base.transform.position, new Vector3(base.transform.position.x + Random.Range(-0.5f, 0.5f), base.transform.position.y, base.transform.position.z), 0.25f);
 					}
-					float timer2 = allAnimEne.AnimationState.GetCurrent(0).Animation.duration;
-					StartCoroutine(DellayAnimEne14(timer2));
+					float timer = allAnimEne.AnimationState.GetCurrent(0).Animation.duration;
+					StartCoroutine(DellayAnimEne14(timer));
 				}
 				break;
 			case 2:
@@ -720,11 +720,11 @@ public class Enemy14 : EnemyController
 	private void AddDame(float dameSpecial, float dameSkillPassive)
 	{
 		AddSound();
-		int num = Random.Range(0, 100);
+		int ranCrit = Random.Range(0, 100);
 		MutilKill._mtk.Combo();
-		// num is 0..99 and the test uses <=, so a critRate of 0 still crits 1% of the time, and
+		// ranCrit is 0..99 and the test uses <=, so a critRate of 0 still crits 1% of the time, and
 		// critRate 99 or higher always crits.
-		if (num <= CharControl._char.critRate)
+		if (ranCrit <= CharControl._char.critRate)
 		{
 			// The item damage counts at 80% through integer math. For example, 25*80/100 = 20
 			// while 3*80/100 = 2. The remaining factors are multipliers, so any factor of 0 zeroes

@@ -619,13 +619,13 @@ public class Enemy15 : EnemyController
     void AddDame(float dameSpecial, float dameSkillPassive)
     {
         AddSound();
-        // ran is 0 to 99 and the test is <=, so a crit rate of 0 still crits one time in 100, and
+        // ranCrit is 0 to 99 and the test is <=, so a crit rate of 0 still crits one time in 100, and
         // a rate of 99 or more always crits.
-        int ran = Random.Range(0, 100);
+        int ranCrit = Random.Range(0, 100);
         // The combo counter advances on every damaging hit, crit or not, before any damage is
         // applied.
         MutilKill._mtk.Combo();
-        if (ran <= CharControl._char.critRate)
+        if (ranCrit <= CharControl._char.critRate)
         {
             // The item damage is cast to int before the 80 / 100 integer math, so it is truncated
             // twice. For example, item damage 37.9 becomes 37, then 37 * 80 / 100 = 29.

@@ -781,12 +781,12 @@ public class Enemy2 : EnemyController
         AddSound();
         // Rolled before Combo() is called, so the combo counter is bumped on every hit whether or
         // not it crits.
-        int chkAdd = UnityEngine.Random.Range(0, 100);
+        int ranCrit = UnityEngine.Random.Range(0, 100);
 
         MutilKill._mtk.Combo();
-        // chkAdd runs from 0 to 99 and the test is <=, so a critRate of 0 still crits on a roll of
+        // ranCrit runs from 0 to 99 and the test is <=, so a critRate of 0 still crits on a roll of
         // 0, about 1% of the time. A critRate of 99 or more always crits.
-        if (chkAdd <= CharControl._char.critRate)
+        if (ranCrit <= CharControl._char.critRate)
         {
             // Critical-hit damage. The equipped item contributes 80% of its damage, and the int
             // cast plus integer math truncate that share: an item damage of 7 gives 7 * 80 / 100 =

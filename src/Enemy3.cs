@@ -714,12 +714,12 @@ public class Enemy3 : EnemyController
     void AddDame(float dameSpecial, float dameSkillPassive)
     {
         AddSound();
-        // Random.Range with ints excludes the upper bound, so critRate is 0 to 99. Because the
+        // Random.Range with ints excludes the upper bound, so ranCrit is 0 to 99. Because the
         // test below uses <=, a character critRate of 10 crits on 11 of 100 rolls, and a critRate
         // of 99 or more always crits.
-        int critRate = Random.Range(0, 100);
+        int ranCrit = Random.Range(0, 100);
         MutilKill._mtk.Combo();
-        if (critRate <= CharControl._char.critRate)
+        if (ranCrit <= CharControl._char.critRate)
         {
           // The item damage is cast to int and scaled with integer math, so the 80% share
           // truncates. For example, 25 gives 2000 / 100 = 20, and 7 gives 560 / 100 = 5. Every

@@ -694,9 +694,9 @@ public class Enemy4 : EnemyController
     {
         if (healthEne4.value > 0)
         {
-            GameObject MipObj = ObjectPooler.sharedInstance.GetPooledObject("NumBerCritHit");
-            MipObj.transform.position = new Vector3(spawnHit.transform.position.x + Random.Range(-1, 1), spawnHit.transform.position.y + Random.Range(0, 2), MipObj.transform.position.z);
-            MipObj.SetActive(true);
+            GameObject nbHitCrit = ObjectPooler.sharedInstance.GetPooledObject("NumBerCritHit");
+            nbHitCrit.transform.position = new Vector3(spawnHit.transform.position.x + Random.Range(-1, 1), spawnHit.transform.position.y + Random.Range(0, 2), nbHitCrit.transform.position.z);
+            nbHitCrit.SetActive(true);
         }
     }
 

@@ -732,9 +732,9 @@ public class Enemy5 : EnemyController
     {
         if (healthEne5.value > 0)
         {
-            GameObject nbHit = ObjectPooler.sharedInstance.GetPooledObject("NumBerCritHit");
-            nbHit.transform.position = new Vector3(spawnHit.transform.position.x + UnityEngine.Random.Range(-1, 1), spawnHit.transform.position.y + UnityEngine.Random.Range(0, 2), nbHit.transform.position.z);
-            nbHit.SetActive(true);
+            GameObject nbHitCrit = ObjectPooler.sharedInstance.GetPooledObject("NumBerCritHit");
+            nbHitCrit.transform.position = new Vector3(spawnHit.transform.position.x + UnityEngine.Random.Range(-1, 1), spawnHit.transform.position.y + UnityEngine.Random.Range(0, 2), nbHitCrit.transform.position.z);
+            nbHitCrit.SetActive(true);
         }
     }
     void AddDame(float dameSpecial, float dameSkillPassive)

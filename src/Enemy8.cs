@@ -619,9 +619,9 @@ public class Enemy8 : EnemyController
 	{
 		if(healthEne8.value >0)
 		{
-			GameObject nbCirt=ObjectPooler.sharedInstance.GetPooledObject("NumBerCritHit");
-			nbCirt.transform.position=new Vector3(spawnHit.transform.position.x + Random.Range(-1, 1),spawnHit.transform.position.y+ Random.Range(0, 2),nbCirt.transform.position.z);
-			nbCirt.SetActive(true);
+			GameObject nbHitCrit=ObjectPooler.sharedInstance.GetPooledObject("NumBerCritHit");
+			nbHitCrit.transform.position=new Vector3(spawnHit.transform.position.x + Random.Range(-1, 1),spawnHit.transform.position.y+ Random.Range(0, 2),nbHitCrit.transform.position.z);
+			nbHitCrit.SetActive(true);
 		}
 	}
 	/// <summary>
@@ -632,9 +632,9 @@ public class Enemy8 : EnemyController
 	{
 		AddSound();
 		// Roll 0–99 against critRate with <=, so a critRate of 10 crits on 11 of 100 rolls.
-		int critHit=Random.Range(0,100);
+		int ranCrit=Random.Range(0,100);
 		MutilKill._mtk.Combo();
-				if(critHit <= CharControl._char.critRate)
+				if(ranCrit <= CharControl._char.critRate)
 				{
 					// The item damage keeps 80% after integer truncation: an item of 25 adds 20,
 					// since 25*80/100 = 20.

@@ -513,9 +513,9 @@ public class Enemy9 : EnemyController
         // The roll is 0 to 99, and a crit happens when the roll is at or below critRate. A
         // critRate of 20 gives 21 outcomes out of 100, and a critRate of 0 still crits when the
         // roll is 0.
-        int rateCrit = Random.Range(0, 100);
+        int ranCrit = Random.Range(0, 100);
         MutilKill._mtk.Combo();
-        if (rateCrit <= CharControl._char.critRate)
+        if (ranCrit <= CharControl._char.critRate)
         {
             // Worked example: base damage 100 plus 80% of item damage 50 (integer math gives 40)
             // makes 140. Times dameSpecial 4 gives 560, before the other multipliers are applied.

@@ -27,7 +27,7 @@ public class EnemyController : MonoBehaviour {
     private MaterialPropertyBlock block;
     int fillAlpha;
     int fillColor;
-    int a;
+    int flipAngle;
     /// <summary>
     /// Collision and gravity stay off during the appearance animation. They come back in DellayAnim
     /// after the animation's duration.
@@ -214,24 +214,24 @@ public class EnemyController : MonoBehaviour {
         switch(UnityEngine.Random.Range(0,2))
         {
             case 0:
-                a = 0;
+                flipAngle = 0;
             break;
             case 1:
-                a = 180;
+                flipAngle = 180;
             break;
         }
         if(CharAnimCtrl.ca.chkFace==false)
         {
             GameObject mt = ObjectPooler.sharedInstance.GetPooledObject("ExplosionChar2");
             mt.transform.position = new Vector3(transform.position.x + UnityEngine.Random.Range(0f,1f), transform.position.y + UnityEngine.Random.Range(1f,1.6f), -6);
-            mt.transform.rotation = Quaternion.Euler(0, a, 0);
+            mt.transform.rotation = Quaternion.Euler(0, flipAngle, 0);
             mt.SetActive(true);
         }
         if(CharAnimCtrl.ca.chkFace==true)
         {
             GameObject mtA = ObjectPooler.sharedInstance.GetPooledObject("ExplosionChar2");
             mtA.transform.position = new Vector3(transform.position.x - UnityEngine.Random.Range(0f,1f), transform.position.y + UnityEngine.Random.Range(1f,1.6f), -6);
-            mtA.transform.rotation = Quaternion.Euler(0, a, 0);
+            mtA.transform.rotation = Quaternion.Euler(0, flipAngle, 0);
             mtA.SetActive(true);
         }
     }
@@ -240,24 +240,24 @@ public class EnemyController : MonoBehaviour {
         switch(UnityEngine.Random.Range(0,2))
         {
             case 0:
-                a = 0;
+                flipAngle = 0;
             break;
             case 1:
-                a = 180;
+                flipAngle = 180;
             break;
         }
         if(CharAnimCtrl.ca.chkFace==false)
         {
             GameObject mt = ObjectPooler.sharedInstance.GetPooledObject("ExplosionChar3");
             mt.transform.position = new Vector3(transform.position.x + UnityEngine.Random.Range(0f,1f), transform.position.y + UnityEngine.Random.Range(1f,1.6f), -6);
-            mt.transform.rotation = Quaternion.Euler(0, a, 0);
+            mt.transform.rotation = Quaternion.Euler(0, flipAngle, 0);
             mt.SetActive(true);
         }
         if(CharAnimCtrl.ca.chkFace==true)
         {
             GameObject mtA = ObjectPooler.sharedInstance.GetPooledObject("ExplosionChar3");
             mtA.transform.position = new Vector3(transform.position.x - UnityEngine.Random.Range(0f,1f), transform.position.y + UnityEngine.Random.Range(1f,1.6f), -6);
-            mtA.transform.rotation = Quaternion.Euler(0, a, 0);
+            mtA.transform.rotation = Quaternion.Euler(0, flipAngle, 0);
             mtA.SetActive(true);
         } 
     }
