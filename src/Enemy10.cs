@@ -28,7 +28,6 @@ public class Enemy10 : EnemyController
 	public GameObject skillLeft;
 	public GameObject skillRight;
 	public int dieOne = 1;
-	static Dictionary<string, int> pb;
 	public void OnEnable()
 	{
 		// Max health is the base HP of enemy entry 9 scaled by the spawn level, e.g. HP 100 at

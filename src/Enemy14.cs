@@ -702,7 +702,7 @@ public class Enemy14 : EnemyController
 			nbHit = ObjectPooler.sharedInstance.GetPooledObject("NumBerHit", null);
 			// Integer Random.Range excludes the max, so the x offset is -1 or 0 and the y offset
 			// is 0 or 1.
-			nbHit.transform.position = new Vector3(spawnHit.transform.position.x + (float)Random.Range(-1, 1), spawnHit.transform.position.y + (float)Random.Range(0, 2), nbHit.transform.position.z);
+			nbHit.transform.position = new Vector3(spawnHit.transform.position.x + Random.Range(-1, 1), spawnHit.transform.position.y + Random.Range(0, 2), nbHit.transform.position.z);
 			nbHit.SetActive(true);
 		}
 	}
@@ -712,7 +712,7 @@ public class Enemy14 : EnemyController
 		if (healthEne14.value > 0f)
 		{
 			GameObject pooledObject = ObjectPooler.sharedInstance.GetPooledObject("NumBerCritHit", null);
-			pooledObject.transform.position = new Vector3(spawnHit.transform.position.x + (float)Random.Range(-1, 1), spawnHit.transform.position.y + (float)Random.Range(0, 2), pooledObject.transform.position.z);
+			pooledObject.transform.position = new Vector3(spawnHit.transform.position.x + Random.Range(-1, 1), spawnHit.transform.position.y + Random.Range(0, 2), pooledObject.transform.position.z);
 			pooledObject.SetActive(true);
 		}
 	}
@@ -729,7 +729,7 @@ public class Enemy14 : EnemyController
 			// The item damage counts at 80% through integer math. For example, 25*80/100 = 20
 			// while 3*80/100 = 2. The remaining factors are multipliers, so any factor of 0 zeroes
 			// the hit.
-			CharControl._char.dameChar = (float)(WaveController.charinfos[DataString.currentChar].damage + (int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100) * dameSpecial * dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
+			CharControl._char.dameChar = (WaveController.charinfos[DataString.currentChar].damage + (int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100) * dameSpecial * dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
 			// Crit adds critHit percent. For example, 100 damage with critHit 50 becomes 150.
 			CharControl._char.dameChar += CharControl._char.dameChar / 100f * CharControl._char.critHit;
 			AppearTextCrit();
@@ -745,7 +745,7 @@ public class Enemy14 : EnemyController
 		}
 		else
 		{
-			CharControl._char.dameChar = (float)(WaveController.charinfos[DataString.currentChar].damage + (int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100) * dameSpecial * dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
+			CharControl._char.dameChar = (WaveController.charinfos[DataString.currentChar].damage + (int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100) * dameSpecial * dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
 			AppearText();
 			healthEne14.value -= CharControl._char.dameChar;
 			if (GameControler._gc.chkAddHpPssive)

@@ -34,7 +34,6 @@ public class Enemy2 : EnemyController
     public bool checkAt;
     public bool checkIce;
     public GameObject bulletEne2;
-    private static Dictionary<string, int> ph;
     public int dieOne = 1;
     
     #endregion
@@ -792,7 +791,7 @@ public class Enemy2 : EnemyController
             // cast plus integer math truncate that share: an item damage of 7 gives 7 * 80 / 100 =
             // 5. The sum is then scaled by the skill multiplier, both passive multipliers and the
             // three character buffs.
-            CharControl._char.dameChar = (float)(WaveController.charinfos[DataString.currentChar].damage + (int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100) *dameSpecial* dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
+            CharControl._char.dameChar = (WaveController.charinfos[DataString.currentChar].damage + (int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100) *dameSpecial* dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
             // The crit bonus is a percentage of the base hit. A base of 200 with critHit 50
             // becomes 200 + 200 / 100 * 50 = 300.
             CharControl._char.dameChar += CharControl._char.dameChar / 100 * CharControl._char.critHit;
@@ -810,7 +809,7 @@ public class Enemy2 : EnemyController
         {
             // Same formula as the critical branch but without the critHit bonus. Keep the two
             // branches in step when the formula changes.
-            CharControl._char.dameChar = (float)(WaveController.charinfos[DataString.currentChar].damage + (int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100) *dameSpecial* dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
+            CharControl._char.dameChar = (WaveController.charinfos[DataString.currentChar].damage + (int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage * 80 / 100) *dameSpecial* dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
 
             AppearText();
             healthEne2.value -= CharControl._char.dameChar;

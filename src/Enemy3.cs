@@ -19,7 +19,6 @@ public class Enemy3 : EnemyController
     public bool checkAt, checkIce;
     [SpineEvent]
     public string eventAttack;
-    static Dictionary<string, int> pi;
 
     public void OnEnable()
     {

@@ -44,7 +44,6 @@ public class Enemy4 : EnemyController
 
     private Spine.Skeleton skeleton;
 
-    private static System.Collections.Generic.Dictionary<string, int> pj;
 
     public int dieOne = 1;
 
@@ -209,8 +208,7 @@ public class Enemy4 : EnemyController
                         StartCoroutine(DellayBoxAt());
                         // GetCurrent(0) is read right after SetAnimation, so it returns the attack
                         // entry. Its duration sets when checkAt and the hitbox are cleared.
-                        var trackEntry = allAnimEne.AnimationState.GetCurrent(0);
-                        float timer = trackEntry.Animation.duration;
+                        float timer = allAnimEne.AnimationState.GetCurrent(0).Animation.duration;
                         StartCoroutine(DellayAnimEne4(timer));
 
                         break;
@@ -639,8 +637,7 @@ public class Enemy4 : EnemyController
         healthEnemy4.SetActive(false);
         // This runs after SetAnimation("die"), so the current entry is "die". The object is
         // deactivated when that animation ends.
-        var trackEntry = allAnimEne.AnimationState.GetCurrent(0);
-        float timer = trackEntry.Animation.duration;
+        float timer = allAnimEne.AnimationState.GetCurrent(0).Animation.duration;
         yield return new WaitForSeconds(timer);
         this.gameObject.SetActive(false);
     }
@@ -720,7 +717,7 @@ public class Enemy4 : EnemyController
 
         if (critRandom <= CharControl._char.critRate)
         {
-            CharControl._char.dameChar = (float)(WaveController.charinfos[DataString.currentChar].damage + ((int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage) * 80 / 100)
+            CharControl._char.dameChar = (WaveController.charinfos[DataString.currentChar].damage + ((int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage) * 80 / 100)
                      * dameSpecial * dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
             // critHit is a percentage bonus on top of the normal damage. For example, 100 damage
             // with critHit 50 becomes 100 + 1 * 50 = 150.
@@ -741,7 +738,7 @@ public class Enemy4 : EnemyController
         }
         else
         {
-            CharControl._char.dameChar = (float)(WaveController.charinfos[DataString.currentChar].damage + ((int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage) * 80 / 100)
+            CharControl._char.dameChar = (WaveController.charinfos[DataString.currentChar].damage + ((int)WaveController.liecs[DataString.currentChar].itemSelectedChar[0].damage) * 80 / 100)
                     * dameSpecial * dameSkillPassive * GameControler._gc.addDamePassive * CharControl._char.dameinvisible * CharControl._char.damebuff_Char * CharControl._char.creaseDameItemSp;
             AppearText();
             healthEne4.value -= CharControl._char.dameChar;

@@ -37,7 +37,6 @@ public class Enemy5 : EnemyController
     float xVelo;
     float yVelo;
 
-    static Dictionary<string, int> pk;
     public int dieOne = 1;
     public void OnEnable ()
     {

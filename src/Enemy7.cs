@@ -227,8 +227,7 @@ public class Enemy7 : EnemyController
                 // no-target branch of ChkBullet clears it.
                 checkAt = true;
                 // The int overload returns 0 or 1, giving an even split between melee and ranged.
-                int rd2 = Random.Range(0, 2);
-                switch (rd2)
+                switch (Random.Range(0, 2))
                 {
                     // đánh cận chiến
                     case 0:
