@@ -94,9 +94,8 @@ public class DailyGiftPanel : MonoBehaviour {
                 // After the last day, currentday goes past the list until ResetDailyGift sets it
                 // back to 1.
                 DataString.currentday++;
-                // Next claim opens 1440 minutes (24 hours) from now. The key string matches
-                // DataString.TIMEDAILY.
-                DateTimeUtils.GetInstance().PutDateTime(System.DateTime.Now.AddMinutes(1440), "timedaily");
+                // Next claim opens 1440 minutes (24 hours) from now.
+                DateTimeUtils.GetInstance().PutDateTime(System.DateTime.Now.AddMinutes(1440), DataString.TIMEDAILY);
 
                 MenuController.mc.DisplayResources();
                 if(Application.systemLanguage == SystemLanguage.Vietnamese)

@@ -51,9 +51,6 @@ public class DataString : MonoBehaviour {
     public  const string  CHARINFO = "charinfo";
     public  const string  CURRENTDAY = "currentday";  
     public  const string  TOTALTIMEWHENOUT = "totaltimewhenout";
-    /// <summary>
-    /// This must equal the literal "timedaily" passed to PutDateTime in DailyGiftPanel.
-    /// </summary>
     public  const string  TIMEDAILY = "timedaily";
     public  const string  BESTWAVE = "bestwave";
     public  const string  ITEMSUPPORTLIST = "itemsupportlist";

@@ -37,20 +37,15 @@ public class DateTimeUtils : MonoBehaviour
         PlayerPrefs.Save();
     }
     /// <summary>
-    /// Despite the name, this returns seconds, not minutes. The result is positive while the saved
-    /// time is in the future and negative once it has passed.
+    /// Seconds from now to the saved time: positive while it is in the future and negative once it
+    /// has passed.
     /// </summary>
-    public float GetDurationMinute(string key)
+    public float GetDurationSeconds(string key)
     {
         // A key that is missing or blank gives 0 below, which means the time is already due.
         if (PlayerPrefs.GetString(key).Trim().Length > 1)
         {
             string[] datePut = GetPutDateTime(key).Split('#');
-            string textLog = string.Empty;
-            for (int i = 0; i < datePut.Length; i++)
-            {
-                textLog = textLog + datePut[i] + "/";
-            }
             DateTime time = new DateTime(int.Parse(datePut[0]), int.Parse(datePut[1]), int.Parse(datePut[2]),
             int.Parse(datePut[3]), int.Parse(datePut[4]), int.Parse(datePut[5]));
 
@@ -58,15 +53,12 @@ public class DateTimeUtils : MonoBehaviour
             // not exactly 0.
             TimeSpan difference = time - System.DateTime.Now;
 
-            double minutes = difference.TotalSeconds;
-
-            return (float)minutes;
+            return (float)difference.TotalSeconds;
         }
-        DateTime tiime = System.DateTime.Now;
-        TimeSpan difference2 = tiime - System.DateTime.Now;
+        DateTime now = System.DateTime.Now;
+        TimeSpan difference2 = now - System.DateTime.Now;
 
-        double minutes2 = difference2.TotalSeconds;
-        return (float)minutes2;
+        return (float)difference2.TotalSeconds;
     }
     /// <summary>
     /// Formats a number of seconds. Example: 3725 gives "1:02:05" and 90061 gives "1:01:01". When
@@ -79,19 +71,18 @@ public class DateTimeUtils : MonoBehaviour
         TimeSpan spanTime = TimeSpan.FromSeconds(duration < 0 ? 0 : duration);
         string day = string.Empty, hour = string.Empty, min = string.Empty, sec = string.Empty;
 
-        int sec2 = spanTime.Seconds;
-        int min2 = spanTime.Minutes;
-        int hou2 = spanTime.Hours;
-        int day2 = spanTime.Days;
-        if (day2 > 0) day = day2 + ":";
-        else if (hou2 > 0)
-            hour = hou2 + ":";
+        int seconds = spanTime.Seconds;
+        int minutes = spanTime.Minutes;
+        int hours = spanTime.Hours;
+        int days = spanTime.Days;
+        if (days > 0) day = days + ":";
+        else if (hours > 0)
+            hour = hours + ":";
 
-        min = (min2 >= 10 ? "" + min2 : "0" + min2) + ":";
-        sec = (sec2 >= 10 ? sec2 + "" : "0" + sec2) + "";
-        if (min2 == 0) { min = "00" + ":"; }
-        string textTime = day + hour + min + sec;
-        return textTime;
+        min = (minutes >= 10 ? "" + minutes : "0" + minutes) + ":";
+        sec = (seconds >= 10 ? seconds + "" : "0" + seconds) + "";
+        if (minutes == 0) { min = "00" + ":"; }
+        return day + hour + min + sec;
     }
   
 }

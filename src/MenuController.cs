@@ -816,7 +816,7 @@ public class MenuController : MonoBehaviour
         loadingPanel.SetActive(false);
         // A duration at or below zero means the daily period is over. This enables the gift,
         // resets gift and quest state, and opens the gift panel.
-        if (DateTimeUtils.GetInstance().GetDurationMinute("timedaily") <= 0)
+        if (DateTimeUtils.GetInstance().GetDurationSeconds(DataString.TIMEDAILY) <= 0)
         {
             DataString.cantakedailygift = 1;
             ResetDailyGift();

@@ -20,7 +20,7 @@ public class SaveAndDailyTests
         Assert.Equal(1, Count(shown, "Grid/bdg(Clone)/doneObj"));
         Assert.Equal(1, WaveController.dailygifts[0].done);
         Assert.Equal(2, DataString.currentday);
-        Assert.InRange(DateTimeUtils.GetInstance().GetDurationMinute(DataString.TIMEDAILY), 86390, 86400);
+        Assert.InRange(DateTimeUtils.GetInstance().GetDurationSeconds(DataString.TIMEDAILY), 86390, 86400);
         Assert.Contains("warningText: \"DAILY GIFT NOT AVAILABLE\"", Play.Do("wait 2", "click DailyGiftPanel.BtnGetReward", "show warningText"));
 
         Play.Do("quit");
@@ -74,12 +74,12 @@ public class SaveAndDailyTests
     {
         Play.NewGame();
         var utils = DateTimeUtils.GetInstance();
-        Assert.InRange(utils.GetDurationMinute("never"), -1, 0);
+        Assert.InRange(utils.GetDurationSeconds("never"), -1, 0);
         utils.PutDateTime(new DateTime(2024, 3, 5, 9, 7, 3), "t");
         Assert.Equal("2024#3#5#9#7#3", PlayerPrefs.GetString("t"));
-        Assert.True(utils.GetDurationMinute("t") < 0);
+        Assert.True(utils.GetDurationSeconds("t") < 0);
         utils.PutDateTime(DateTime.Now.AddSeconds(3725), "t");
-        Assert.InRange(utils.GetDurationMinute("t"), 3723, 3725);
+        Assert.InRange(utils.GetDurationSeconds("t"), 3723, 3725);
     }
 
     [Theory]
