@@ -100,11 +100,11 @@ public class DailyGiftPanel : MonoBehaviour {
                 MenuController.mc.DisplayResources();
                 if(Application.systemLanguage == SystemLanguage.Vietnamese)
                 {
-                    MenuController.mc.DisplayWarningText(transform.position, "THÀNH CÔNG");
+                    MenuController.mc.DisplayWarningText(transform.position, DataString.SUCCESSVN);
                 }
                 else
                 {
-                    MenuController.mc.DisplayWarningText(transform.position, "SUCCESS");
+                    MenuController.mc.DisplayWarningText(transform.position, DataString.SUCCESS);
                 }
                 // Clear the flag so the same day cannot be claimed again before the timer sets it
                 // once more.
@@ -115,11 +115,11 @@ public class DailyGiftPanel : MonoBehaviour {
             {
                 if (Application.systemLanguage == SystemLanguage.Vietnamese)
                 {
-                    MenuController.mc.DisplayWarningText(transform.position, "BẠN ĐÃ NHẬN QUÀ RỒI!");
+                    MenuController.mc.DisplayWarningText(transform.position, DataString.NOGIFTVN);
                 }
                 else
                 {
-                    MenuController.mc.DisplayWarningText(transform.position, "DAILY GIFT NOT AVAILABLE");
+                    MenuController.mc.DisplayWarningText(transform.position, DataString.NOGIFT);
                 }
             }
         }

@@ -64,8 +64,7 @@ public class DataString : MonoBehaviour {
     public const string DAILYQUEST = "dailyquest";
     public const string TOTALDAILYQUESTDONE = "totaldailyquestdone";
     /// <summary>
-    /// Display texts start here. Several panels write these same strings inline, so editing a text
-    /// here does not change those copies.
+    /// Display texts start here.
     /// </summary>
     public  const string  COMMINGSOON = "Comming Soon";
     public  const string  COMMINGSOONVN = "SẮP CÓ";

@@ -102,11 +102,11 @@ public class IAPPanel : MonoBehaviour {
                             MenuController.mc.DisplayResources();
                             if (Application.systemLanguage == SystemLanguage.Vietnamese)
                             {
-                                MenuController.mc.DisplayWarningText(transform.position, "THÀNH CÔNG");
+                                MenuController.mc.DisplayWarningText(transform.position, DataString.SUCCESSVN);
                             }
                             else
                             {
-                                MenuController.mc.DisplayWarningText(transform.position, "SUCCESS");
+                                MenuController.mc.DisplayWarningText(transform.position, DataString.SUCCESS);
                             }
                             confirmPanel.SetActive(false);
                         }
@@ -114,11 +114,11 @@ public class IAPPanel : MonoBehaviour {
                         {
                             if (Application.systemLanguage == SystemLanguage.Vietnamese)
                             {
-                                MenuController.mc.DisplayWarningText(confirmPanel.transform.position, "KHÔNG ĐỦ");
+                                MenuController.mc.DisplayWarningText(confirmPanel.transform.position, DataString.NOTENOUGHVN);
                             }
                             else
                             {
-                                MenuController.mc.DisplayWarningText(confirmPanel.transform.position, "NOT ENOUGH");
+                                MenuController.mc.DisplayWarningText(confirmPanel.transform.position, DataString.NOTENOUGH);
                             }
                         }
                         break;
@@ -142,11 +142,11 @@ public class IAPPanel : MonoBehaviour {
                             {
                                 if (Application.systemLanguage == SystemLanguage.Vietnamese)
                                 {
-                                    MenuController.mc.DisplayWarningText(transform.position, "HÒM ĐỒ ĐÃ ĐẦY");
+                                    MenuController.mc.DisplayWarningText(transform.position, DataString.WARNINGSLOTVN);
                                 }
                                 else
                                 {
-                                    MenuController.mc.DisplayWarningText(transform.position, "INVENTORY IS FULL");
+                                    MenuController.mc.DisplayWarningText(transform.position, DataString.WARNINGSLOT);
                                 }
                             }
                         }
@@ -154,11 +154,11 @@ public class IAPPanel : MonoBehaviour {
                         {
                             if (Application.systemLanguage == SystemLanguage.Vietnamese)
                             {
-                                MenuController.mc.DisplayWarningText(transform.position, "KHÔNG ĐỦ");
+                                MenuController.mc.DisplayWarningText(transform.position, DataString.NOTENOUGHVN);
                             }
                             else
                             {
-                                MenuController.mc.DisplayWarningText(transform.position, "NOT ENOUGH");
+                                MenuController.mc.DisplayWarningText(transform.position, DataString.NOTENOUGH);
                             }
                         }
                         break;
@@ -176,11 +176,11 @@ public class IAPPanel : MonoBehaviour {
                             {
                                 if (Application.systemLanguage == SystemLanguage.Vietnamese)
                                 {
-                                    MenuController.mc.DisplayWarningText(transform.position, "HÒM ĐỒ ĐÃ ĐẦY");
+                                    MenuController.mc.DisplayWarningText(transform.position, DataString.WARNINGSLOTVN);
                                 }
                                 else
                                 {
-                                    MenuController.mc.DisplayWarningText(transform.position, "INVENTORY IS FULL");
+                                    MenuController.mc.DisplayWarningText(transform.position, DataString.WARNINGSLOT);
                                 }
                             }
                         }
@@ -188,11 +188,11 @@ public class IAPPanel : MonoBehaviour {
                         {
                             if (Application.systemLanguage == SystemLanguage.Vietnamese)
                             {
-                                MenuController.mc.DisplayWarningText(transform.position, "KHÔNG ĐỦ");
+                                MenuController.mc.DisplayWarningText(transform.position, DataString.NOTENOUGHVN);
                             }
                             else
                             {
-                                MenuController.mc.DisplayWarningText(transform.position, "NOT ENOUGH");
+                                MenuController.mc.DisplayWarningText(transform.position, DataString.NOTENOUGH);
                             }
                         }
                         break;

@@ -320,11 +320,11 @@ public class InventoryController : MonoBehaviour
 		DataString.diamond -= 29;
 		if (Application.systemLanguage == SystemLanguage.Vietnamese)
 		{
-			MenuController.mc.DisplayWarningText(base.transform.position, "THÀNH CÔNG");
+			MenuController.mc.DisplayWarningText(base.transform.position, DataString.SUCCESSVN);
 		}
 		else
 		{
-			MenuController.mc.DisplayWarningText(base.transform.position, "SUCCESS");
+			MenuController.mc.DisplayWarningText(base.transform.position, DataString.SUCCESS);
 		}
 		MenuController.mc.DisplayResources();
 	}
@@ -393,25 +393,25 @@ public class InventoryController : MonoBehaviour
 					}
 					else
 					{
-						MenuController.mc.DisplayWarningText(base.transform.position, "MAX");
+						MenuController.mc.DisplayWarningText(base.transform.position, DataString.MAXLEVEL);
 					}
 				}
 				else if (Application.systemLanguage == SystemLanguage.Vietnamese)
 				{
-					MenuController.mc.DisplayWarningText(base.transform.position, "KHÔNG THỂ NÂNG CẤP VẬT PHẨM NÀY");
+					MenuController.mc.DisplayWarningText(base.transform.position, DataString.CANNOTUPGRADEVN);
 				}
 				else
 				{
-					MenuController.mc.DisplayWarningText(base.transform.position, "CAN NOT UPGRADE THIS ITEM");
+					MenuController.mc.DisplayWarningText(base.transform.position, DataString.CANNOTUPGRADE);
 				}
 			}
 			else if (Application.systemLanguage == SystemLanguage.Vietnamese)
 			{
-				MenuController.mc.DisplayWarningText(base.transform.position, "CHỌN MỘT");
+				MenuController.mc.DisplayWarningText(base.transform.position, DataString.SELECTONEVN);
 			}
 			else
 			{
-				MenuController.mc.DisplayWarningText(base.transform.position, "SELECT ONE");
+				MenuController.mc.DisplayWarningText(base.transform.position, DataString.SELECTONE);
 			}
 		}
 		else
@@ -442,20 +442,20 @@ public class InventoryController : MonoBehaviour
 				}
 				else if (Application.systemLanguage == SystemLanguage.Vietnamese)
 				{
-					MenuController.mc.DisplayWarningText(base.transform.position, "KHÔNG TĂNG HIỆU QUẢ");
+					MenuController.mc.DisplayWarningText(base.transform.position, DataString.CANNOTADDEFFECTVN);
 				}
 				else
 				{
-					MenuController.mc.DisplayWarningText(base.transform.position, "CAN NOT ADD EFFECT THIS ITEM");
+					MenuController.mc.DisplayWarningText(base.transform.position, DataString.CANNOTADDEFFECT);
 				}
 			}
 			else if (Application.systemLanguage == SystemLanguage.Vietnamese)
 			{
-				MenuController.mc.DisplayWarningText(base.transform.position, "CHỌN MỘT");
+				MenuController.mc.DisplayWarningText(base.transform.position, DataString.SELECTONEVN);
 			}
 			else
 			{
-				MenuController.mc.DisplayWarningText(base.transform.position, "SELECT ONE");
+				MenuController.mc.DisplayWarningText(base.transform.position, DataString.SELECTONE);
 			}
 		}
 		else
@@ -574,11 +574,11 @@ public class InventoryController : MonoBehaviour
 								{
 									if (Application.systemLanguage == SystemLanguage.Vietnamese)
 									{
-										descriptionText.text = "BẠN CÓ MUỐN THAY ĐỔI TRANG BỊ? TRANG BỊ HIỆN TẠI SẼ BỊ PHÁ HỦY VÀ THAY THẾ BẰNG TRANG BỊ MỚI!";
+										descriptionText.text = DataString.CONFIRMCHANGEEQUIPVN;
 									}
 									else
 									{
-										descriptionText.text = "DO YOU WANT TO CHANGE EQUIPMENT. CURRENT EQUIPMENT WILL BE DESTROY AND REPLACE BY NEW EQUIPMENT?";
+										descriptionText.text = DataString.CONFIRMCHANGEEQUIP;
 									}
 									displayitemselectedImg.transform.GetChild(0).GetComponent<Image>().sprite = itemselectedImgs[0].sprite;
 									displayitemneedselectImg.gameObject.SetActive(true);
@@ -587,11 +587,11 @@ public class InventoryController : MonoBehaviour
 								{
 									if (Application.systemLanguage == SystemLanguage.Vietnamese)
 									{
-										descriptionText.text = "BẠN CÓ MUỐN TRANG BỊ VẬT PHẨM NÀY?";
+										descriptionText.text = DataString.CONFIRMEQUIPVN;
 									}
 									else
 									{
-										descriptionText.text = "DO YOU WANT TO EQUIP THIS EQUIPMENT?";
+										descriptionText.text = DataString.CONFIRMEQUIP;
 									}
 									displayitemselectedImg.transform.GetChild(0).GetComponent<Image>().sprite = inventorySlots[currentSlot].itemImg.sprite;
 									displayitemneedselectImg.gameObject.SetActive(false);
@@ -602,11 +602,11 @@ public class InventoryController : MonoBehaviour
 							{
 								if (Application.systemLanguage == SystemLanguage.Vietnamese)
 								{
-									MenuController.mc.DisplayWarningText(base.transform.position, "NHÂN VẬT KHÔNG THỂ TRANG BỊ VẬT PHẨM NÀY");
+									MenuController.mc.DisplayWarningText(base.transform.position, DataString.EQUIPWRONGCHARVN);
 								}
 								else
 								{
-									MenuController.mc.DisplayWarningText(base.transform.position, "THE CHARACTER CAN NOT EQUIP THIS EQUIPMENT");
+									MenuController.mc.DisplayWarningText(base.transform.position, DataString.EQUIPWRONGCHAR);
 								}
 							}
 							else if (WaveController.items[currentSlot].type == 5)
@@ -615,11 +615,11 @@ public class InventoryController : MonoBehaviour
 								{
 									if (Application.systemLanguage == SystemLanguage.Vietnamese)
 									{
-										descriptionText.text = "BẠN CÓ MUỐN THAY ĐỔI TRANG BỊ? TRANG BỊ HIỆN TẠI SẼ BỊ PHÁ HỦY VÀ THAY THẾ BẰNG TRANG BỊ MỚI!";
+										descriptionText.text = DataString.CONFIRMCHANGEEQUIPVN;
 									}
 									else
 									{
-										descriptionText.text = "DO YOU WANT TO CHANGE EQUIPMENT. CURRENT EQUIPMENT WILL BE DESTROY AND REPLACE BY NEW EQUIPMENT?";
+										descriptionText.text = DataString.CONFIRMCHANGEEQUIP;
 									}
 									displayitemselectedImg.transform.GetChild(0).GetComponent<Image>().sprite = itemselectedImgs[1].sprite;
 									displayitemneedselectImg.gameObject.SetActive(true);
@@ -628,11 +628,11 @@ public class InventoryController : MonoBehaviour
 								{
 									if (Application.systemLanguage == SystemLanguage.Vietnamese)
 									{
-										descriptionText.text = "BẠN CÓ MUỐN TRANG BỊ VẬT PHẨM NÀY?";
+										descriptionText.text = DataString.CONFIRMEQUIPVN;
 									}
 									else
 									{
-										descriptionText.text = "DO YOU WANT TO EQUIP THIS EQUIPMENT?";
+										descriptionText.text = DataString.CONFIRMEQUIP;
 									}
 									displayitemselectedImg.transform.GetChild(0).GetComponent<Image>().sprite = inventorySlots[currentSlot].itemImg.sprite;
 									displayitemneedselectImg.gameObject.SetActive(false);
@@ -645,11 +645,11 @@ public class InventoryController : MonoBehaviour
 								{
 									if (Application.systemLanguage == SystemLanguage.Vietnamese)
 									{
-										descriptionText.text = "BẠN CÓ MUỐN THAY ĐỔI TRANG BỊ? TRANG BỊ HIỆN TẠI SẼ BỊ PHÁ HỦY VÀ THAY THẾ BẰNG TRANG BỊ MỚI!";
+										descriptionText.text = DataString.CONFIRMCHANGEEQUIPVN;
 									}
 									else
 									{
-										descriptionText.text = "DO YOU WANT TO CHANGE EQUIPMENT. CURRENT EQUIPMENT WILL BE DESTROY AND REPLACE BY NEW EQUIPMENT?";
+										descriptionText.text = DataString.CONFIRMCHANGEEQUIP;
 									}
 									displayitemselectedImg.transform.GetChild(0).GetComponent<Image>().sprite = itemselectedImgs[2].sprite;
 									displayitemneedselectImg.gameObject.SetActive(true);
@@ -658,11 +658,11 @@ public class InventoryController : MonoBehaviour
 								{
 									if (Application.systemLanguage == SystemLanguage.Vietnamese)
 									{
-										descriptionText.text = "BẠN CÓ MUỐN TRANG BỊ VẬT PHẨM NÀY?";
+										descriptionText.text = DataString.CONFIRMEQUIPVN;
 									}
 									else
 									{
-										descriptionText.text = "DO YOU WANT TO EQUIP THIS EQUIPMENT?";
+										descriptionText.text = DataString.CONFIRMEQUIP;
 									}
 									displayitemselectedImg.transform.GetChild(0).GetComponent<Image>().sprite = inventorySlots[currentSlot].itemImg.sprite;
 									displayitemneedselectImg.gameObject.SetActive(false);
@@ -674,38 +674,38 @@ public class InventoryController : MonoBehaviour
 						}
 						else if (Application.systemLanguage == SystemLanguage.Vietnamese)
 						{
-							MenuController.mc.DisplayWarningText(base.transform.position, "CHỌN MỘT");
+							MenuController.mc.DisplayWarningText(base.transform.position, DataString.SELECTONEVN);
 						}
 						else
 						{
-							MenuController.mc.DisplayWarningText(base.transform.position, "SELECT ONE");
+							MenuController.mc.DisplayWarningText(base.transform.position, DataString.SELECTONE);
 						}
 					}
 					else if (Application.systemLanguage == SystemLanguage.Vietnamese)
 					{
-						MenuController.mc.DisplayWarningText(base.transform.position, "KHÔNG THỂ DÙNG VẬT PHẨM NÀY");
+						MenuController.mc.DisplayWarningText(base.transform.position, DataString.CANNOTEQUIPVN);
 					}
 					else
 					{
-						MenuController.mc.DisplayWarningText(base.transform.position, "CAN NOT EQUIP THIS ITEM");
+						MenuController.mc.DisplayWarningText(base.transform.position, DataString.CANNOTEQUIP);
 					}
 				}
 				else if (Application.systemLanguage == SystemLanguage.Vietnamese)
 				{
-					MenuController.mc.DisplayWarningText(base.transform.position, "CHỌN MỘT");
+					MenuController.mc.DisplayWarningText(base.transform.position, DataString.SELECTONEVN);
 				}
 				else
 				{
-					MenuController.mc.DisplayWarningText(base.transform.position, "SELECT ONE");
+					MenuController.mc.DisplayWarningText(base.transform.position, DataString.SELECTONE);
 				}
 			}
 			else if (Application.systemLanguage == SystemLanguage.Vietnamese)
 			{
-				MenuController.mc.DisplayWarningText(base.transform.position, "KHÔNG CÓ VẬT PHẨM");
+				MenuController.mc.DisplayWarningText(base.transform.position, DataString.WARNINGNOITEMVN);
 			}
 			else
 			{
-				MenuController.mc.DisplayWarningText(base.transform.position, "DON'T HAVE ITEM");
+				MenuController.mc.DisplayWarningText(base.transform.position, DataString.WARNINGNOITEM);
 			}
 		}
 		else
@@ -771,11 +771,11 @@ public class InventoryController : MonoBehaviour
 			{
 				if (Application.systemLanguage == SystemLanguage.Vietnamese)
 				{
-					MenuController.mc.DisplayWarningText(base.transform.position, "CHỌN MỘT");
+					MenuController.mc.DisplayWarningText(base.transform.position, DataString.SELECTONEVN);
 				}
 				else
 				{
-					MenuController.mc.DisplayWarningText(base.transform.position, "SELECT ONE");
+					MenuController.mc.DisplayWarningText(base.transform.position, DataString.SELECTONE);
 				}
 				return;
 			}
@@ -808,19 +808,19 @@ public class InventoryController : MonoBehaviour
 					{
 						if (Application.systemLanguage == SystemLanguage.Vietnamese)
 						{
-							MenuController.mc.DisplayWarningText(base.transform.position, "CHỌN MỘT");
+							MenuController.mc.DisplayWarningText(base.transform.position, DataString.SELECTONEVN);
 							return;
 						}
-						MenuController.mc.DisplayWarningText(base.transform.position, "SELECT ONE");
+						MenuController.mc.DisplayWarningText(base.transform.position, DataString.SELECTONE);
 					}
 				}
 				else if (Application.systemLanguage == SystemLanguage.Vietnamese)
 				{
-					MenuController.mc.DisplayWarningText(base.transform.position, "KHÔNG CÓ VẬT PHẨM");
+					MenuController.mc.DisplayWarningText(base.transform.position, DataString.WARNINGNOITEMVN);
 				}
 				else
 				{
-					MenuController.mc.DisplayWarningText(base.transform.position, "DON'T HAVE ITEM");
+					MenuController.mc.DisplayWarningText(base.transform.position, DataString.WARNINGNOITEM);
 				}
 			}
 		}
@@ -1007,11 +1007,11 @@ public class InventoryController : MonoBehaviour
 			}
 			else if (Application.systemLanguage == SystemLanguage.Vietnamese)
 			{
-				MenuController.mc.DisplayWarningText(base.transform.position, "CHỌN MỘT");
+				MenuController.mc.DisplayWarningText(base.transform.position, DataString.SELECTONEVN);
 			}
 			else
 			{
-				MenuController.mc.DisplayWarningText(base.transform.position, "SELECT ONE");
+				MenuController.mc.DisplayWarningText(base.transform.position, DataString.SELECTONE);
 			}
 		}
 		else

@@ -141,11 +141,11 @@ public class ItemBouderInRaidShop : MonoBehaviour
                 {
                     if (Application.systemLanguage == SystemLanguage.Vietnamese)
                     {
-                        MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, "HÒM ĐỒ ĐÃ ĐẦY");
+                        MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, DataString.WARNINGSLOTVN);
                     }
                     else
                     {
-                        MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, "INVENTORY IS FULL");
+                        MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, DataString.WARNINGSLOT);
                     }
                 }
             }
@@ -153,11 +153,11 @@ public class ItemBouderInRaidShop : MonoBehaviour
             {
                 if (Application.systemLanguage == SystemLanguage.Vietnamese)
                 {
-                    MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, "KHÔNG ĐỦ");
+                    MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, DataString.NOTENOUGHVN);
                 }
                 else
                 {
-                    MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, "NOT ENOUGH");
+                    MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, DataString.NOTENOUGH);
                 }
             }
         }

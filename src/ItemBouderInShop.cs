@@ -119,106 +119,106 @@ public class ItemBouderInShop : MonoBehaviour
                 // Matching uses the text already in nameText, so the name must be set before
                 // Start, and the first family found in the text wins. A name that matches none, or
                 // a rare outside 1 to 3, keeps the indexSprite already stored in the shop data.
-                if (nameText.text.Contains("Fronze"))
+                if (nameText.text.Contains(DataString.FRONZE))
                 {
                     // This writes into the shared shop entry, so every later reader of
                     // indexSprite, including Createitem, sees the value chosen here.
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 0;
                 }
-                else if (nameText.text.Contains("Fire"))
+                else if (nameText.text.Contains(DataString.FIRE))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 3;
                 }
-                else if (nameText.text.Contains("Fallen"))
+                else if (nameText.text.Contains(DataString.FALLEN))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 6;
                 }
-                else if (nameText.text.Contains("Darkness"))
+                else if (nameText.text.Contains(DataString.DARKNESS))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 9;
                 }
-                else if (nameText.text.Contains("Undead"))
+                else if (nameText.text.Contains(DataString.UNDEAD))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 12;
                 }
-                else if (nameText.text.Contains("Ragnarok"))
+                else if (nameText.text.Contains(DataString.RAGNAROK))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 15;
                 }
-                else if (nameText.text.Contains("Internal"))
+                else if (nameText.text.Contains(DataString.INTERNAL))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 18;
                 }
-                else if (nameText.text.Contains("Chaos"))
+                else if (nameText.text.Contains(DataString.CHAOS))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 21;
                 }
                 break;
             case 2:
-                if (nameText.text.Contains("Fronze"))
+                if (nameText.text.Contains(DataString.FRONZE))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 1;
                 }
-                else if (nameText.text.Contains("Fire"))
+                else if (nameText.text.Contains(DataString.FIRE))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 4;
                 }
-                else if (nameText.text.Contains("Fallen"))
+                else if (nameText.text.Contains(DataString.FALLEN))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 7;
                 }
-                else if (nameText.text.Contains("Darkness"))
+                else if (nameText.text.Contains(DataString.DARKNESS))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 10;
                 }
-                else if (nameText.text.Contains("Undead"))
+                else if (nameText.text.Contains(DataString.UNDEAD))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 13;
                 }
-                else if (nameText.text.Contains("Ragnarok"))
+                else if (nameText.text.Contains(DataString.RAGNAROK))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 16;
                 }
-                else if (nameText.text.Contains("Internal"))
+                else if (nameText.text.Contains(DataString.INTERNAL))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 19;
                 }
-                else if (nameText.text.Contains("Chaos"))
+                else if (nameText.text.Contains(DataString.CHAOS))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 22;
                 }
                 break;
 
             case 3:
-                if (nameText.text.Contains("Fronze"))
+                if (nameText.text.Contains(DataString.FRONZE))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 2;
                 }
-                else if (nameText.text.Contains("Fire"))
+                else if (nameText.text.Contains(DataString.FIRE))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 5;
                 }
-                else if (nameText.text.Contains("Fallen"))
+                else if (nameText.text.Contains(DataString.FALLEN))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 8;
                 }
-                else if (nameText.text.Contains("Darkness"))
+                else if (nameText.text.Contains(DataString.DARKNESS))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 11;
                 }
-                else if (nameText.text.Contains("Undead"))
+                else if (nameText.text.Contains(DataString.UNDEAD))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 14;
                 }
-                else if (nameText.text.Contains("Ragnarok"))
+                else if (nameText.text.Contains(DataString.RAGNAROK))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 17;
                 }
-                else if (nameText.text.Contains("Internal"))
+                else if (nameText.text.Contains(DataString.INTERNAL))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 20;
                 }
-                else if (nameText.text.Contains("Chaos"))
+                else if (nameText.text.Contains(DataString.CHAOS))
                 {
                     WaveController.allitemInShop[indexlist].alliteminShops[index].indexSprite = 23;
                 }
@@ -394,11 +394,11 @@ public class ItemBouderInShop : MonoBehaviour
                         {
                             if (Application.systemLanguage == SystemLanguage.Vietnamese)
                             {
-                                MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, "HÒM ĐỒ ĐÃ ĐẦY");
+                                MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, DataString.WARNINGSLOTVN);
                             }
                             else
                             {
-                                MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, "INVENTORY IS FULL");
+                                MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, DataString.WARNINGSLOT);
                             }
                         }
                     }
@@ -406,11 +406,11 @@ public class ItemBouderInShop : MonoBehaviour
                     {
                         if(Application.systemLanguage == SystemLanguage.Vietnamese)
                         {
-                            MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, "KHÔNG ĐỦ");
+                            MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, DataString.NOTENOUGHVN);
                         }
                         else
                         {
-                            MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, "NOT ENOUGH");
+                            MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, DataString.NOTENOUGH);
                         }
                         
                     }
@@ -419,11 +419,11 @@ public class ItemBouderInShop : MonoBehaviour
                 {
                     if(Application.systemLanguage == SystemLanguage.Vietnamese)
                     {
-                        MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, "BẠN PHẢI QUA NHIỆM VỤ ĐỂ MỞ KHÓA");
+                        MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, DataString.UNLOCKWARNINGVN);
                     }
                     else
                     {
-                        MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, "YOU MUST PASS MISSION REQUIRE TO UNLOCK");
+                        MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, DataString.UNLOCKWARNING);
                     }
                     
                 }
@@ -445,11 +445,11 @@ public class ItemBouderInShop : MonoBehaviour
                     {
                         if (Application.systemLanguage == SystemLanguage.Vietnamese)
                         {
-                            MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, "HÒM ĐỒ ĐÃ ĐẦY");
+                            MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, DataString.WARNINGSLOTVN);
                         }
                         else
                         {
-                            MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, "INVENTORY IS FULL");
+                            MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, DataString.WARNINGSLOT);
                         }
                     }
                 }
@@ -457,11 +457,11 @@ public class ItemBouderInShop : MonoBehaviour
                 {
                     if (Application.systemLanguage == SystemLanguage.Vietnamese)
                     {
-                        MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, "KHÔNG ĐỦ");
+                        MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, DataString.NOTENOUGHVN);
                     }
                     else
                     {
-                        MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, "NOT ENOUGH");
+                        MenuController.mc.DisplayWarningText(MenuController.mc.confirmbuyNewitem.transform.position, DataString.NOTENOUGH);
                     }
                 }
             }

@@ -215,11 +215,11 @@ public class MenuController : MonoBehaviour
             {
                 if(Application.systemLanguage == SystemLanguage.Vietnamese)
                 {
-                    DisplayWarningText(this.transform.position, "SẮP CÓ");
+                    DisplayWarningText(this.transform.position, DataString.COMMINGSOONVN);
                 }
                 else
                 {
-                    DisplayWarningText(this.transform.position, "Comming Soon");
+                    DisplayWarningText(this.transform.position, DataString.COMMINGSOON);
                 }
             }
         }
@@ -249,11 +249,11 @@ public class MenuController : MonoBehaviour
             {
                 if (Application.systemLanguage == SystemLanguage.Vietnamese)
                 {
-                    DisplayWarningText(this.transform.position, "SẮP CÓ");
+                    DisplayWarningText(this.transform.position, DataString.COMMINGSOONVN);
                 }
                 else
                 {
-                    DisplayWarningText(this.transform.position, "Comming Soon");
+                    DisplayWarningText(this.transform.position, DataString.COMMINGSOON);
                 }
             }
         }
@@ -282,11 +282,11 @@ public class MenuController : MonoBehaviour
             {
                 if (Application.systemLanguage == SystemLanguage.Vietnamese)
                 {
-                    DisplayWarningText(this.transform.position, "SẮP CÓ");
+                    DisplayWarningText(this.transform.position, DataString.COMMINGSOONVN);
                 }
                 else
                 {
-                    DisplayWarningText(this.transform.position, "Comming Soon");
+                    DisplayWarningText(this.transform.position, DataString.COMMINGSOON);
                 }
             }
         }
@@ -1042,11 +1042,11 @@ public class MenuController : MonoBehaviour
                                     DataString.diamond -= iapPanel.bouderIap.price;
                                     if (Application.systemLanguage == SystemLanguage.Vietnamese)
                                     {
-                                        mc.DisplayWarningText(this.transform.position, "THÀNH CÔNG");
+                                        mc.DisplayWarningText(this.transform.position, DataString.SUCCESSVN);
                                     }
                                     else
                                     {
-                                        mc.DisplayWarningText(this.transform.position, "SUCCESS");
+                                        mc.DisplayWarningText(this.transform.position, DataString.SUCCESS);
                                     }
                                     DisplayResources();
                                 }
@@ -1111,11 +1111,11 @@ public class MenuController : MonoBehaviour
                                 DataString.diamond -= iapPanel.bouderIap.price;
                                 if (Application.systemLanguage == SystemLanguage.Vietnamese)
                                 {
-                                    mc.DisplayWarningText(this.transform.position, "THÀNH CÔNG");
+                                    mc.DisplayWarningText(this.transform.position, DataString.SUCCESSVN);
                                 }
                                 else
                                 {
-                                    mc.DisplayWarningText(this.transform.position, "SUCCESS");
+                                    mc.DisplayWarningText(this.transform.position, DataString.SUCCESS);
                                 }
                                 DisplayResources();
                             }
@@ -1161,11 +1161,11 @@ public class MenuController : MonoBehaviour
                             DataString.diamond -= iapPanel.bouderIap.price;
                             if (Application.systemLanguage == SystemLanguage.Vietnamese)
                             {
-                                mc.DisplayWarningText(this.transform.position, "THÀNH CÔNG");
+                                mc.DisplayWarningText(this.transform.position, DataString.SUCCESSVN);
                             }
                             else
                             {
-                                mc.DisplayWarningText(this.transform.position, "SUCCESS");
+                                mc.DisplayWarningText(this.transform.position, DataString.SUCCESS);
                             }
                             DisplayResources();
                         }
@@ -1247,11 +1247,11 @@ public class MenuController : MonoBehaviour
                 DataString.diamond -= iapPanel.bouderIap.price;
                 if (Application.systemLanguage == SystemLanguage.Vietnamese)
                 {
-                    mc.DisplayWarningText(this.transform.position, "THÀNH CÔNG");
+                    mc.DisplayWarningText(this.transform.position, DataString.SUCCESSVN);
                 }
                 else
                 {
-                    mc.DisplayWarningText(this.transform.position, "SUCCESS");
+                    mc.DisplayWarningText(this.transform.position, DataString.SUCCESS);
                 }
                 DisplayResources();
             }

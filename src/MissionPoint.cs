@@ -46,11 +46,11 @@ public class MissionPoint : MonoBehaviour
         {
             if (Application.systemLanguage == SystemLanguage.Vietnamese)
             {
-                MenuController.mc.DisplayWarningText(transform.position, "SẮP CÓ");
+                MenuController.mc.DisplayWarningText(transform.position, DataString.COMMINGSOONVN);
             }
             else
             {
-                MenuController.mc.DisplayWarningText(transform.position, "Comming Soon");
+                MenuController.mc.DisplayWarningText(transform.position, DataString.COMMINGSOON);
             }
         }
     }

@@ -214,23 +214,23 @@ public class ShopPanel : MonoBehaviour
             _ibis.index = a;
             _ibis.indexlist = 0;
             _ibis.nameText.text = WaveController.allitemInShop[0].alliteminShops[a].name;
-            if (_ibis.nameText.text.Contains("Fist"))
+            if (_ibis.nameText.text.Contains(DataString.FIST))
             {
                 _ibis.transform.parent = GridShop[1].transform;
             }
-            else if (_ibis.nameText.text.Contains("Spear"))
+            else if (_ibis.nameText.text.Contains(DataString.SPEAR))
             {
                 _ibis.transform.parent = GridShop[2].transform;
             }
-            else if (_ibis.nameText.text.Contains("Sword"))
+            else if (_ibis.nameText.text.Contains(DataString.SWORD))
             {
                 _ibis.transform.parent = GridShop[3].transform;
             }
-            else if (_ibis.nameText.text.Contains("Hammer"))
+            else if (_ibis.nameText.text.Contains(DataString.HAMMER))
             {
                 _ibis.transform.parent = GridShop[4].transform;
             }
-            else if (_ibis.nameText.text.Contains("DB"))
+            else if (_ibis.nameText.text.Contains(DataString.DB))
             {
                 _ibis.transform.parent = GridShop[5].transform;
             }
@@ -240,10 +240,10 @@ public class ShopPanel : MonoBehaviour
 
             // Entries whose names contain these words are still created and indexed but hidden, so
             // index a still lines up with the item list.
-            if (_ibis.nameText.text.Contains("Hammer")
-                || _ibis.nameText.text.Contains("DB")
-                || _ibis.nameText.text.Contains("Chaos")
-                || _ibis.nameText.text.Contains("Internal"))
+            if (_ibis.nameText.text.Contains(DataString.HAMMER)
+                || _ibis.nameText.text.Contains(DataString.DB)
+                || _ibis.nameText.text.Contains(DataString.CHAOS)
+                || _ibis.nameText.text.Contains(DataString.INTERNAL))
             {
                 _ibis.gameObject.SetActive(false);
             }
@@ -264,8 +264,8 @@ public class ShopPanel : MonoBehaviour
             _ibis.nameText.text = WaveController.allitemInShop[1].alliteminShops[a].name;
             _ibis.transform.parent = GridShop[6].transform;
             _ibis.transform.localScale = new Vector2(1, 1);
-            if (_ibis.nameText.text.Contains("Chaos")
-                || _ibis.nameText.text.Contains("Internal"))
+            if (_ibis.nameText.text.Contains(DataString.CHAOS)
+                || _ibis.nameText.text.Contains(DataString.INTERNAL))
             {
                 _ibis.gameObject.SetActive(false);
             }
@@ -286,8 +286,8 @@ public class ShopPanel : MonoBehaviour
             _ibis.nameText.text = WaveController.allitemInShop[2].alliteminShops[a].name;
             _ibis.transform.parent = GridShop[7].transform;
             _ibis.transform.localScale = new Vector2(1, 1);
-            if (_ibis.nameText.text.Contains("Chaos")
-                || _ibis.nameText.text.Contains("Internal"))
+            if (_ibis.nameText.text.Contains(DataString.CHAOS)
+                || _ibis.nameText.text.Contains(DataString.INTERNAL))
             {
                 _ibis.gameObject.SetActive(false);
             }
@@ -537,22 +537,22 @@ public class ShopPanel : MonoBehaviour
 
                         if (Application.systemLanguage == SystemLanguage.Vietnamese)
                         {
-                            MenuController.mc.DisplayWarningText(transform.position, "THÀNH CÔNG");
+                            MenuController.mc.DisplayWarningText(transform.position, DataString.SUCCESSVN);
                         }
                         else
                         {
-                            MenuController.mc.DisplayWarningText(transform.position, "SUCCESS");
+                            MenuController.mc.DisplayWarningText(transform.position, DataString.SUCCESS);
                         }
                     }
                     else
                     {
                         if (Application.systemLanguage == SystemLanguage.Vietnamese)
                         {
-                            MenuController.mc.DisplayWarningText(transform.position, "KHÔNG ĐỦ");
+                            MenuController.mc.DisplayWarningText(transform.position, DataString.NOTENOUGHVN);
                         }
                         else
                         {
-                            MenuController.mc.DisplayWarningText(transform.position, "NOT ENOUGH");
+                            MenuController.mc.DisplayWarningText(transform.position, DataString.NOTENOUGH);
                         }
                     }
                 }
@@ -560,11 +560,11 @@ public class ShopPanel : MonoBehaviour
                 {
                     if (Application.systemLanguage == SystemLanguage.Vietnamese)
                     {
-                        MenuController.mc.DisplayWarningText(transform.position, "BẠN PHẢI QUA NHIỆM VỤ ĐỂ MỞ KHÓA");
+                        MenuController.mc.DisplayWarningText(transform.position, DataString.UNLOCKWARNINGVN);
                     }
                     else
                     {
-                        MenuController.mc.DisplayWarningText(transform.position, "YOU MUST PASS MISSION REQUIRE TO UNLOCK");
+                        MenuController.mc.DisplayWarningText(transform.position, DataString.UNLOCKWARNING);
                     }
                 }
             }
@@ -589,22 +589,22 @@ public class ShopPanel : MonoBehaviour
                     }
                     if (Application.systemLanguage == SystemLanguage.Vietnamese)
                     {
-                        MenuController.mc.DisplayWarningText(transform.position, "THÀNH CÔNG");
+                        MenuController.mc.DisplayWarningText(transform.position, DataString.SUCCESSVN);
                     }
                     else
                     {
-                        MenuController.mc.DisplayWarningText(transform.position, "SUCCESS");
+                        MenuController.mc.DisplayWarningText(transform.position, DataString.SUCCESS);
                     }
                 }
                 else
                 {
                     if (Application.systemLanguage == SystemLanguage.Vietnamese)
                     {
-                        MenuController.mc.DisplayWarningText(transform.position, "KHÔNG ĐỦ");
+                        MenuController.mc.DisplayWarningText(transform.position, DataString.NOTENOUGHVN);
                     }
                     else
                     {
-                        MenuController.mc.DisplayWarningText(transform.position, "NOT ENOUGH");
+                        MenuController.mc.DisplayWarningText(transform.position, DataString.NOTENOUGH);
                     }
                 }
             }

@@ -37,32 +37,32 @@ public class ShopRaidPanel : MonoBehaviour
             _ibis.index = a;
             _ibis.indexlist = 0;
             _ibis.nameText.text = WaveController.allitemInShopRaid[0].alliteminShops[a].name;
-            if (_ibis.nameText.text.Contains("Fist"))
+            if (_ibis.nameText.text.Contains(DataString.FIST))
             {
                 _ibis.transform.parent = GridShopRaid[0].transform;
             }
-            else if (_ibis.nameText.text.Contains("Spear"))
+            else if (_ibis.nameText.text.Contains(DataString.SPEAR))
             {
                 _ibis.transform.parent = GridShopRaid[1].transform;
             }
-            else if (_ibis.nameText.text.Contains("Sword"))
+            else if (_ibis.nameText.text.Contains(DataString.SWORD))
             {
                 _ibis.transform.parent = GridShopRaid[2].transform;
             }
-            else if (_ibis.nameText.text.Contains("Hammer"))
+            else if (_ibis.nameText.text.Contains(DataString.HAMMER))
             {
                 _ibis.transform.parent = GridShopRaid[3].transform;
             }
-            else if (_ibis.nameText.text.Contains("DB"))
+            else if (_ibis.nameText.text.Contains(DataString.DB))
             {
                 _ibis.transform.parent = GridShopRaid[4].transform;
             }
             _ibis.transform.localScale = new Vector2(1, 1);
 
-            if (_ibis.nameText.text.Contains("Hammer")
-                || _ibis.nameText.text.Contains("DB")
-                || _ibis.nameText.text.Contains("Chaos")
-                || _ibis.nameText.text.Contains("Internal"))
+            if (_ibis.nameText.text.Contains(DataString.HAMMER)
+                || _ibis.nameText.text.Contains(DataString.DB)
+                || _ibis.nameText.text.Contains(DataString.CHAOS)
+                || _ibis.nameText.text.Contains(DataString.INTERNAL))
             {
                 _ibis.gameObject.SetActive(false);
             }
@@ -79,8 +79,8 @@ public class ShopRaidPanel : MonoBehaviour
             _ibis.nameText.text = WaveController.allitemInShopRaid[1].alliteminShops[a].name;
             _ibis.transform.parent = GridShopRaid[5].transform;
             _ibis.transform.localScale = new Vector2(1, 1);
-            if (_ibis.nameText.text.Contains("Chaos")
-                || _ibis.nameText.text.Contains("Internal"))
+            if (_ibis.nameText.text.Contains(DataString.CHAOS)
+                || _ibis.nameText.text.Contains(DataString.INTERNAL))
             {
                 _ibis.gameObject.SetActive(false);
             }
@@ -98,8 +98,8 @@ public class ShopRaidPanel : MonoBehaviour
             _ibis.nameText.text = WaveController.allitemInShopRaid[2].alliteminShops[a].name;
             _ibis.transform.parent = GridShopRaid[6].transform;
             _ibis.transform.localScale = new Vector2(1, 1);
-            if (_ibis.nameText.text.Contains("Chaos")
-                || _ibis.nameText.text.Contains("Internal"))
+            if (_ibis.nameText.text.Contains(DataString.CHAOS)
+                || _ibis.nameText.text.Contains(DataString.INTERNAL))
             {
                 _ibis.gameObject.SetActive(false);
             }

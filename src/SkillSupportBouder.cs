@@ -29,11 +29,11 @@ public class SkillSupportBouder : MonoBehaviour
             {
                 if (Application.systemLanguage == SystemLanguage.Vietnamese)
                 {
-                    MenuController.mc.DisplayWarningText(transform.position, "BẠN PHẢI QUA NHIỆM VỤ ĐỂ MỞ KHÓA");
+                    MenuController.mc.DisplayWarningText(transform.position, DataString.UNLOCKWARNINGVN);
                 }
                 else
                 {
-                    MenuController.mc.DisplayWarningText(transform.position, "YOU MUST PASS MISSION REQUIRE TO UNLOCK");
+                    MenuController.mc.DisplayWarningText(transform.position, DataString.UNLOCKWARNING);
                 }
             }
             else
@@ -58,22 +58,22 @@ public class SkillSupportBouder : MonoBehaviour
                     btnSelect.gameObject.SetActive(true);
                     if (Application.systemLanguage == SystemLanguage.Vietnamese)
                     {
-                        MenuController.mc.DisplayWarningText(transform.position, "THÀNH CÔNG");
+                        MenuController.mc.DisplayWarningText(transform.position, DataString.SUCCESSVN);
                     }
                     else
                     {
-                        MenuController.mc.DisplayWarningText(transform.position, "SUCCESS");
+                        MenuController.mc.DisplayWarningText(transform.position, DataString.SUCCESS);
                     }
                 }
                 else
                 {
                     if (Application.systemLanguage == SystemLanguage.Vietnamese)
                     {
-                        MenuController.mc.DisplayWarningText(transform.position, "KHÔNG ĐỦ");
+                        MenuController.mc.DisplayWarningText(transform.position, DataString.NOTENOUGHVN);
                     }
                     else
                     {
-                        MenuController.mc.DisplayWarningText(transform.position, "NOT ENOUGH");
+                        MenuController.mc.DisplayWarningText(transform.position, DataString.NOTENOUGH);
                     }
 
                 }

@@ -137,16 +137,16 @@ public class SpecialAndActiveSkillPanel : MonoBehaviour
                     levelupeffect.transform.position = selectObj.transform.position;
                     levelupeffect.SetActive(true);
                     if (Application.systemLanguage == SystemLanguage.Vietnamese)
-                        MenuController.mc.DisplayWarningText(transform.position, "THÀNH CÔNG");
+                        MenuController.mc.DisplayWarningText(transform.position, DataString.SUCCESSVN);
                     else
-                        MenuController.mc.DisplayWarningText(transform.position, "SUCCESS");
+                        MenuController.mc.DisplayWarningText(transform.position, DataString.SUCCESS);
                 }
                 else
                 {
                     if (Application.systemLanguage == SystemLanguage.Vietnamese)
-                        MenuController.mc.DisplayWarningText(transform.position, "KHÔNG ĐỦ");
+                        MenuController.mc.DisplayWarningText(transform.position, DataString.NOTENOUGHVN);
                     else
-                        MenuController.mc.DisplayWarningText(transform.position, "NOT ENOUGH");
+                        MenuController.mc.DisplayWarningText(transform.position, DataString.NOTENOUGH);
                 }
             }
         }
