@@ -498,20 +498,20 @@ public class MenuController : MonoBehaviour
             }
         }
 
-        // huh sums the counts in wave 6 only, for the log below.
-        int huh = 0;
+        // wave6UnitCount sums the counts in wave 6 only, for the log below.
+        int wave6UnitCount = 0;
         for (int i = 0; i < _numberTemp6.Length; i++)
         {
             if (!string.IsNullOrEmpty(_numberTemp6[i]))
             {
                 WaveController.missions[0].waves[5].numberUnit.Add(int.Parse(_numberTemp6[i]));
                 WaveController.missions[0].waves[5].nameUnit.Add(int.Parse(_nameTemp6[i]));
-                huh += int.Parse(_numberTemp6[i]);
+                wave6UnitCount += int.Parse(_numberTemp6[i]);
             }
         }
 
         DisplayWarningText(this.gameObject.transform.position, "Success");
-        Debug.Log(WaveController.missions[0].waves[5].nameUnit.Count + ":" + huh);
+        Debug.Log(WaveController.missions[0].waves[5].nameUnit.Count + ":" + wave6UnitCount);
     }
 
     /// <summary>
@@ -524,8 +524,7 @@ public class MenuController : MonoBehaviour
         WaveController.missions[0].waves.Clear();
         for (int j = 0; j < 6; j++)
         {
-            Wave temp = new Wave();
-            WaveController.missions[0].waves.Add(temp);
+            WaveController.missions[0].waves.Add(new Wave());
         }
     }
 
@@ -1408,7 +1407,7 @@ public class MenuController : MonoBehaviour
         critrateCharText.text = (int)WaveController.charinfos[DataString.currentChar].critrate + "%";
         nameCharTopText.text = nameCharText.text = WaveController.charinfos[DataString.currentChar].name;
         specialCharImg.sprite = WaveController.wc.specialSps[DataString.currentChar];
-        filllevel.fillAmount = (float)WaveController.charinfos[DataString.currentChar].exp / (float)WaveController.charinfos[DataString.currentChar].totalExp;
+        filllevel.fillAmount = WaveController.charinfos[DataString.currentChar].exp / WaveController.charinfos[DataString.currentChar].totalExp;
         for (int i = 0; i < chars.Count; i++)
         {
             if(i != DataString.currentChar)
@@ -1461,16 +1460,16 @@ public class MenuController : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds temp to the five achievements from i to i + 4 that are not complete. Completed ones are
+    /// Adds amount to the five achievements from i to i + 4 that are not complete. Completed ones are
     /// not raised further, but one step may overshoot total.
     /// </summary>
-    public void DoArchivment(int i, int temp)
+    public void DoArchivment(int i, int amount)
     {
         for (int j = i; j < i + 5; j++)
         {
             if (WaveController.archis[j].numbercurrent < WaveController.archis[j].total)
             {
-                WaveController.archis[j].numbercurrent += temp;
+                WaveController.archis[j].numbercurrent += amount;
                 if (WaveController.archis[j].numbercurrent >= WaveController.archis[j].total)
                 {
                     if (warningArchivment != null)
@@ -1486,13 +1485,13 @@ public class MenuController : MonoBehaviour
     /// Advances every unfinished daily quest whose index matches i. The null check allows calls
     /// while the warning object is absent.
     /// </summary>
-    public void DoDailyQuest(int i, int temp)
+    public void DoDailyQuest(int i, int amount)
     {
         for (int j = 0; j < WaveController.dqtemps.Count; j++)
         {
             if (i == WaveController.dqtemps[j].index && WaveController.dqtemps[j].current < WaveController.dqtemps[j].total)
             {
-                WaveController.dqtemps[j].current += temp;
+                WaveController.dqtemps[j].current += amount;
                 if (WaveController.dqtemps[j].current >= WaveController.dqtemps[j].total)
                 {
                     if (warningdailyquest != null)
