@@ -23,7 +23,6 @@ public class Enemy12 : EnemyController
     [SpineAnimation]
     public string attack, run, run_back, die;
 
-
     public int dieOne = 1;
 
     public void OnEnable()

@@ -44,7 +44,6 @@ public class Enemy4 : EnemyController
 
     private Spine.Skeleton skeleton;
 
-
     public int dieOne = 1;
 
     public void OnEnable()
